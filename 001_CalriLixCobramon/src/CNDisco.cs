@@ -3,7 +3,7 @@ internal class Module1{
 /// Main Entry Point for the new Cobramon App.
 /// </summary>
 [System.STAThread()]
-internal static int main(string[] args)
+internal static int Main(string[] args)
 {
 	System.Exception e = null;
 	int ret_value = 0;

@@ -618,6 +618,28 @@ namespace CalriLix.Cobramon
 			CopyRecords();
 		}
 		
+		// Selected rows, in list order, one line each: the columns after the status icon,
+		// tab-separated.
+		private void CopyRecords()
+		{
+			GridView gv = (GridView)deviceList.View;
+			System.Text.StringBuilder text = new System.Text.StringBuilder();
+			string value;
+			for (int i = 0; i < deviceList.Items.Count; ++i)
+			{
+				if (!deviceList.SelectedItems.Contains(deviceList.Items[i]))
+					continue;
+				Dictionary<string, string> record = (Dictionary<string, string>)deviceList.Items[i];
+				for (int j = 1; j < gv.Columns.Count; ++j)
+				{
+					record.TryGetValue((string)gv.Columns[j].Header, out value);
+					text.Append(j > 1 ? "\t" : "").Append(value);
+				}
+				text.Append("\r\n");
+			}
+			Clipboard.SetText(text.ToString());
+		}
+		
 		// Context Select all
 		protected void OnSelectAll(object sender, RoutedEventArgs e)
 		{

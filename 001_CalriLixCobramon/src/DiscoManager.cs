@@ -5,6 +5,7 @@ using System.Text;
 using System.Collections.ObjectModel;
 using CalriLix.PACNDisco;
 using CalriLix.PAPoller2;
+using Manager = CalriLix.PACNDisco.Manager;
 
 namespace CalriLix.Cobramon
 {
@@ -26,6 +27,10 @@ namespace CalriLix.Cobramon
             // Devices whose age reaches this value count as dead: no longer watched and shown with
             // the dead icon.
             ageToDie = 5000;
+        }
+        public void Init()
+        {
+            throw new NotImplementedException();
         }
         public Dictionary<string, Adapter> Adapters { get; set; }
         public List<Device> Devices { get; set; }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using CalriLix.PACNFirm;
+using Version = CalriLix.PACNFirm.Version;
 
 namespace CalriLix.Cobramon
 {

@@ -1,13 +1,13 @@
 namespace std
 {
 	/// <summary>
-	/// Native move, done by Module1.MoveNative.
+	/// Native move, done by Module1.NativeValue64Assign.
 	/// </summary>
 	internal struct NativeValue64
 	{
 		public static unsafe void MoveFrom(NativeValue64* target, NativeValue64* source)
 		{
-			Module1.MoveNative(target, source);
+			Module1.NativeValue64Assign(target, source);
 		}
 	}
 }

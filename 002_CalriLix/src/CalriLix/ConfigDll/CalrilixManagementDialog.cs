@@ -237,7 +237,7 @@ namespace CalriLix.ConfigDll
 			{
 				CCobraSNMP* ccobraSNMP = snmp;
 				if (ccobraSNMP != null)
-					Module1.DestroySnmp(ccobraSNMP, 1u);
+					Module1.DeleteSnmpObject(ccobraSNMP, 1u);
 			}
 		}
 

@@ -140,8 +140,8 @@ namespace CalriLix.ConfigDll
 
             for (i = 0; i < this.mpri_uiChPerBundle; i++)
             {
-                Module1.bdz(snmp, 9, 0, (uint)rxIndex, i);
-                Module1.bdz(snmp, 8, 0, (uint)rxIndex, i);
+                Module1.InvalidateValue(snmp, 9, 0, (uint)rxIndex, i);
+                Module1.InvalidateValue(snmp, 8, 0, (uint)rxIndex, i);
             }
         }
 
@@ -174,7 +174,7 @@ namespace CalriLix.ConfigDll
             if (uint.TryParse(bundle.Text, out userData) &&
                 userData >= 0 && userData <= 65535)
             {
-                Module1.bdo(snmp, 10, (ulong) userData, (uint) this.rxIndex, 0);
+                Module1.SetValue(snmp, 10, (long) userData, (uint) this.rxIndex, 0);
             }
             else
             {
@@ -192,7 +192,7 @@ namespace CalriLix.ConfigDll
                         isValid = false;
                         break;
                     }
-                    Module1.bdo(snmp, 8, (ulong) userData, (uint) this.rxIndex, i);
+                    Module1.SetValue(snmp, 8, (long) userData, (uint) this.rxIndex, i);
                 }
                 else
                 {
@@ -216,7 +216,7 @@ namespace CalriLix.ConfigDll
 
             while (true)
             {
-                error = Module1.bdq(snmp, 10, 0, (uint) this.rxIndex, 0);
+                error = Module1.WriteValue(snmp, 10, 0, (uint) this.rxIndex, 0);
                 if (error == 0)
                 {
                     error = Module1.bdm(snmp, (uint) this.rxIndex, 0);

@@ -174,15 +174,15 @@ namespace CalriLix.ConfigDll
         {
             uint i;
 
-            Module1.bdz(snmp, 13, 0, 0, 0);
-            Module1.bdz(snmp, 3, 0, (uint)txIndex, 0);
-            Module1.bdz(snmp, 4, 0, (uint)txIndex, 0);
-            Module1.bdz(snmp, 5, 0, (uint)txIndex, 0);
+            Module1.InvalidateValue(snmp, 13, 0, 0, 0);
+            Module1.InvalidateValue(snmp, 3, 0, (uint)txIndex, 0);
+            Module1.InvalidateValue(snmp, 4, 0, (uint)txIndex, 0);
+            Module1.InvalidateValue(snmp, 5, 0, (uint)txIndex, 0);
 
             for (i = 0; i < this.mpri_uiChPerBundle; i++)
             {
-                Module1.bdz(snmp, 1, 0, (uint)txIndex, i);
-                Module1.bdz(snmp, 0, 0, (uint)txIndex, i);
+                Module1.InvalidateValue(snmp, 1, 0, (uint)txIndex, i);
+                Module1.InvalidateValue(snmp, 0, 0, (uint)txIndex, i);
             }
         }
 
@@ -211,7 +211,7 @@ namespace CalriLix.ConfigDll
 
             while (true)
             {
-                error = Module1.bdq(snmp, 2, 0, (uint)this.txIndex, 0);
+                error = Module1.WriteValue(snmp, 2, 0, (uint)this.txIndex, 0);
                 if (error == 0)
                 {
                     error = Module1.bdl(snmp, (uint)this.txIndex, 0);

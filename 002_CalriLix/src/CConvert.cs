@@ -1,0 +1,6 @@
+/// <summary>
+/// Text to number and MAC conversion; it holds no state.
+/// </summary>
+internal struct CConvert
+{
+}

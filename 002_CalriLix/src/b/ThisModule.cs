@@ -1,0 +1,9 @@
+namespace b
+{
+	/// <summary>
+	/// Marks this module, so its handle can be found.
+	/// </summary>
+	internal class ThisModule
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace std
+{
+	/// <summary>
+	/// Native C++ runtime object, handled only through pointers.
+	/// </summary>
+	internal struct StreamBase
+	{
+	}
+}
