@@ -17,6 +17,9 @@ namespace CalriLix.Stubs.Device
 
         public string Address;
         public string AdapterAddress;
+        public string Mac;
+        public string Name;
+        public int HardwareType;
 
         public void Start()
         {
