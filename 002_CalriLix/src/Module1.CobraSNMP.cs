@@ -1,24 +1,376 @@
 /// <summary>
 /// The device value table on a CCobraSNMP: values cached by (id, ix, iy).
+/// The int flag of the value functions means "refresh": non-zero, the cached copy is not trusted,
+/// so a read or bulk add goes to the device even when the value is cached, and a write leaves
+/// the value invalidated so that its next read asks the device. 0 uses the cache: a read goes to
+/// the device only when the value is not cached or was invalidated, and a written value stays
+/// cached. InvalidateValue forgets the cached copy whatever the flag.
 /// </summary>
 internal partial class Module1
 {
-    internal static unsafe CCobraSNMP* ConstructCobraSnmp(CCobraSNMP* c, sbyte* pcaAddress) { throw new System.NotImplementedException(); }
-    internal static unsafe void SetDelay(CCobraSNMP* c, int iDelay) { throw new System.NotImplementedException(); }
-    internal static unsafe void beq(CCobraSNMP* c) { throw new System.NotImplementedException(); }
-    internal static unsafe uint GetTxCount(CCobraSNMP* c) { throw new System.NotImplementedException(); }
-    internal static unsafe uint GetRxCount(CCobraSNMP* c) { throw new System.NotImplementedException(); }
-    internal static unsafe int GetValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy, long* pValue) { throw new System.NotImplementedException(); }
-    internal static unsafe int GetText(CCobraSNMP* c, uint id, int flag, uint ix, uint iy, sbyte* pcaText, int iSize) { throw new System.NotImplementedException(); }
-    internal static unsafe int SetValue(CCobraSNMP* c, uint id, long value, uint ix, uint iy) { throw new System.NotImplementedException(); }
-    internal static unsafe int SetText(CCobraSNMP* c, uint id, sbyte* pcaText, uint ix, uint iy) { throw new System.NotImplementedException(); }
-    internal static unsafe int WriteValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy) { throw new System.NotImplementedException(); }
-    internal static unsafe int InvalidateValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy) { throw new System.NotImplementedException(); }
-    internal static unsafe int BeginBulkRead(CCobraSNMP* c) { throw new System.NotImplementedException(); }
-    internal static unsafe int AddBulkValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy) { throw new System.NotImplementedException(); }
-    internal static unsafe int EndBulkRead(CCobraSNMP* c) { throw new System.NotImplementedException(); }
-    internal static unsafe uint bdg(CCobraSNMP* c, uint ix) { throw new System.NotImplementedException(); }
-    internal static unsafe uint bdh(CCobraSNMP* c, uint ix) { throw new System.NotImplementedException(); }
-    internal static unsafe int bdl(CCobraSNMP* c, uint ix, int flag) { throw new System.NotImplementedException(); }
-    internal static unsafe int bdm(CCobraSNMP* c, uint ix, int flag) { throw new System.NotImplementedException(); }
+    // An id the device value table does not hold, and a write of a value never stored or read.
+    internal const int NoSuchValueId = 2;
+    internal const int NoStoredValue = 32;
+
+    // Each value of a request has a slot in one native block: its OID, then its value.
+    private const int OidSize = 64;
+    private const int OctetsSize = 256;
+    private const int SlotSize = OidSize + OctetsSize + 8;
+
+    /// <summary>
+    /// Opens the device at pcaAddress: its SnmpHandle first, then the managed value cache. c comes
+    /// from @new((ulong)sizeof(CCobraSNMP)); DeleteSnmpObject frees both.
+    /// </summary>
+    internal static unsafe CCobraSNMP* ConstructCobraSnmp(CCobraSNMP* c, sbyte* pcaAddress)
+    {
+        c->handle = ConstructSnmpHandle((SnmpHandle*)@new((ulong)sizeof(SnmpHandle)), pcaAddress);
+        c->table = System.Runtime.InteropServices.GCHandle.ToIntPtr(System.Runtime.InteropServices.GCHandle.Alloc(new CobraValueTable()));
+        c->delay = 0;
+        return c;
+    }
+
+    /// <summary>
+    /// The milliseconds to wait between the end of one request and the start of the next.
+    /// </summary>
+    internal static unsafe void SetDelay(CCobraSNMP* c, int iDelay)
+    {
+        c->delay = iDelay;
+    }
+
+    /// <summary>
+    /// Frees the value cache; DestroySnmp has already deleted the handle.
+    /// </summary>
+    internal static unsafe void beq(CCobraSNMP* c)
+    {
+        if (c->table != System.IntPtr.Zero)
+        {
+            System.Runtime.InteropServices.GCHandle.FromIntPtr(c->table).Free();
+        }
+        c->table = System.IntPtr.Zero;
+        c->handle = null;
+    }
+
+    internal static unsafe uint GetTxCount(CCobraSNMP* c)
+    {
+        long v = 0;
+        GetValue(c, 14, 0, 0, 0, &v);
+        return (uint)v;
+    }
+
+    internal static unsafe uint GetRxCount(CCobraSNMP* c)
+    {
+        long v = 0;
+        GetValue(c, 16, 0, 0, 0, &v);
+        return (uint)v;
+    }
+
+    /// <summary>
+    /// A number at (id, ix, iy); flag as on the class. Returns 0, or the error of the read, leaving
+    /// *pValue unchanged.
+    /// </summary>
+    internal static unsafe int GetValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy, long* pValue)
+    {
+        CobraValueTable.Entry h;
+        int e = Fetch(c, id, flag, ix, iy, out h);
+        if (e == 0)
+        {
+            *pValue = h.Value;
+        }
+        return e;
+    }
+
+    /// <summary>
+    /// A value as NUL-terminated text of at most iSize bytes: a MAC as 00:50:C2:00:00:02, an
+    /// IpAddress dotted, another OCTET STRING as it is, a number in decimal. Flag as on the class.
+    /// </summary>
+    internal static unsafe int GetText(CCobraSNMP* c, uint id, int flag, uint ix, uint iy, sbyte* pcaText, int iSize)
+    {
+        CobraValueTable.Entry h;
+        int e = Fetch(c, id, flag, ix, iy, out h);
+        if (e != 0)
+        {
+            return e;
+        }
+        CobraValueTable.Variable v = CobraValueTable.Variables[id];
+        byte[] text;
+        if (v.Syntax == 4 && v.Size == 6)
+        {
+            text = System.Text.Encoding.ASCII.GetBytes(System.BitConverter.ToString(h.Octets).Replace('-', ':'));
+        }
+        else if (v.Syntax == 64)
+        {
+            text = System.Text.Encoding.ASCII.GetBytes(string.Join(".", h.Octets));
+        }
+        else if (v.Syntax == 4)
+        {
+            text = h.Octets;
+        }
+        else
+        {
+            text = System.Text.Encoding.ASCII.GetBytes(h.Value.ToString());
+        }
+        int l = System.Math.Min(text.Length, iSize - 1);
+        System.Runtime.InteropServices.Marshal.Copy(text, 0, (System.IntPtr)pcaText, l);
+        pcaText[l] = 0;
+        return 0;
+    }
+
+    /// <summary>
+    /// Only stores the value to write: it is the cached value until WriteValue sends it.
+    /// </summary>
+    internal static unsafe int SetValue(CCobraSNMP* c, uint id, long value, uint ix, uint iy)
+    {
+        CobraValueTable.Entry h = Table(c).Find(id, ix, iy);
+        h.Value = value;
+        h.Valid = true;
+        return 0;
+    }
+
+    /// <summary>
+    /// Stores a text value to write: a MAC as six hex octets, an IpAddress dotted, another OCTET
+    /// STRING as it is, a number in decimal. Returns 0, or 32 when the text does not parse.
+    /// </summary>
+    internal static unsafe int SetText(CCobraSNMP* c, uint id, sbyte* pcaText, uint ix, uint iy)
+    {
+        CobraValueTable.Variable v;
+        if (!CobraValueTable.Variables.TryGetValue(id, out v))
+        {
+            return NoSuchValueId;
+        }
+        CobraValueTable.Entry h = Table(c).Find(id, ix, iy);
+        int e = 0;
+        if (v.Syntax == 4 && v.Size == 6)
+        {
+            byte[] octets = new byte[6];
+            fixed (byte* p = octets)
+            {
+                e = ParseMac(null, pcaText, p);
+            }
+            h.Octets = octets;
+        }
+        else if (v.Syntax == 64)
+        {
+            byte[] octets = new byte[4];
+            fixed (byte* p = octets)
+            {
+                e = avp(null, pcaText, p, 4, 0, 0) == 4 ? 0 : 32;
+            }
+            h.Octets = octets;
+        }
+        else if (v.Syntax == 4)
+        {
+            h.Octets = System.Text.Encoding.Default.GetBytes(new string(pcaText));
+        }
+        else
+        {
+            uint u = 0;
+            e = StringToUInt(null, pcaText, &u, 0);
+            h.Value = u;
+        }
+        if (e == 0)
+        {
+            h.Valid = true;
+        }
+        return e;
+    }
+
+    /// <summary>
+    /// Sends the stored value. Returns 0 when the device took it, else the error (the value stays
+    /// stored, so it may be written again). Flag as on the class.
+    /// </summary>
+    internal static unsafe int WriteValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy)
+    {
+        return Exchange(c, new System.Collections.Generic.List<(uint, uint, uint)> { (id, ix, iy) }, true, flag);
+    }
+
+    /// <summary>
+    /// Forgets the cached value (whatever the flag), so the next read goes to the device.
+    /// </summary>
+    internal static unsafe int InvalidateValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy)
+    {
+        Table(c).Find(id, ix, iy).Valid = false;
+        return 0;
+    }
+
+    internal static unsafe int BeginBulkRead(CCobraSNMP* c)
+    {
+        Table(c).Bulk.Clear();
+        return 0;
+    }
+
+    /// <summary>
+    /// Adds a value to the bulk read when it is not cached, or always when flag is non-zero.
+    /// </summary>
+    internal static unsafe int AddBulkValue(CCobraSNMP* c, uint id, int flag, uint ix, uint iy)
+    {
+        CobraValueTable t = Table(c);
+        if (flag != 0 || !t.Find(id, ix, iy).Valid)
+        {
+            t.Bulk.Add((id, ix, iy));
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// Reads every value added since BeginBulkRead in one request.
+    /// </summary>
+    internal static unsafe int EndBulkRead(CCobraSNMP* c)
+    {
+        CobraValueTable t = Table(c);
+        int e = t.Bulk.Count == 0 ? 0 : Exchange(c, t.Bulk, false, 0);
+        t.Bulk.Clear();
+        return e;
+    }
+
+    /// <summary>
+    /// A transmitter's channels per bundle (0 when it cannot be read).
+    /// </summary>
+    internal static unsafe uint bdg(CCobraSNMP* c, uint ix)
+    {
+        long v = 0;
+        GetValue(c, 6, 0, ix, 0, &v);
+        return (uint)v;
+    }
+
+    /// <summary>
+    /// A receiver's channels per bundle (0 when it cannot be read).
+    /// </summary>
+    internal static unsafe uint bdh(CCobraSNMP* c, uint ix)
+    {
+        long v = 0;
+        GetValue(c, 11, 0, ix, 0, &v);
+        return (uint)v;
+    }
+
+    /// <summary>
+    /// Writes a transmitter's stored sub count, unicast mode and maximum, and each channel's sub
+    /// map and sub format, in one request. Flag as on the class.
+    /// </summary>
+    internal static unsafe int bdl(CCobraSNMP* c, uint ix, int flag)
+    {
+        System.Collections.Generic.List<(uint, uint, uint)> keys = new System.Collections.Generic.List<(uint, uint, uint)> { (3, ix, 0), (4, ix, 0), (5, ix, 0) };
+        uint r = bdg(c, ix);
+        for (uint i = 0; i < r; i++)
+        {
+            keys.Add((0, ix, i));
+            keys.Add((1, ix, i));
+        }
+        return Exchange(c, keys, true, flag);
+    }
+
+    /// <summary>
+    /// Writes each stored sub map of a receiver in one request (its sub formats are read-only).
+    /// Flag as on the class.
+    /// </summary>
+    internal static unsafe int bdm(CCobraSNMP* c, uint ix, int flag)
+    {
+        System.Collections.Generic.List<(uint, uint, uint)> keys = new System.Collections.Generic.List<(uint, uint, uint)>();
+        uint r = bdh(c, ix);
+        for (uint i = 0; i < r; i++)
+        {
+            keys.Add((8, ix, i));
+        }
+        return Exchange(c, keys, true, flag);
+    }
+
+    private static unsafe CobraValueTable Table(CCobraSNMP* c)
+    {
+        return (CobraValueTable)System.Runtime.InteropServices.GCHandle.FromIntPtr(c->table).Target;
+    }
+
+    /// <summary>
+    /// The cached entry of (id, ix, iy), read from the device first when flag is non-zero or it is
+    /// not cached.
+    /// </summary>
+    private static unsafe int Fetch(CCobraSNMP* c, uint id, int flag, uint ix, uint iy, out CobraValueTable.Entry h)
+    {
+        h = Table(c).Find(id, ix, iy);
+        if (flag == 0 && h.Valid)
+        {
+            return 0;
+        }
+        return Exchange(c, new System.Collections.Generic.List<(uint, uint, uint)> { (id, ix, iy) }, false, 0);
+    }
+
+    /// <summary>
+    /// One request for the keys: a get that caches each answer, or a set of each stored value
+    /// (after which a non-zero flag invalidates them). The delay is kept before it is sent.
+    /// </summary>
+    private static unsafe int Exchange(CCobraSNMP* c, System.Collections.Generic.List<(uint, uint, uint)> keys, bool write, int flag)
+    {
+        CobraValueTable t = Table(c);
+        SnmpHandle* s = c->handle;
+        foreach ((uint id, uint ix, uint iy) in keys)
+        {
+            if (!CobraValueTable.Variables.ContainsKey(id))
+            {
+                return NoSuchValueId;
+            }
+            if (write && !t.Find(id, ix, iy).Valid)
+            {
+                return NoStoredValue;
+            }
+        }
+        byte* block = (byte*)@new((ulong)(keys.Count * SlotSize));
+        int e = 0;
+        for (int k = 0; k < keys.Count && e == 0; k++)
+        {
+            (uint id, uint ix, uint iy) = keys[k];
+            CobraValueTable.Variable v = CobraValueTable.Variables[id];
+            CobraValueTable.Entry h = t.Find(id, ix, iy);
+            sbyte* oid = (sbyte*)(block + k * SlotSize);
+            byte* value = block + k * SlotSize + OidSize;
+            string text = CobraValueTable.Oid(v, ix, iy);
+            for (int i = 0; i < text.Length; i++)
+            {
+                oid[i] = (sbyte)text[i];
+            }
+            oid[text.Length] = 0;
+            if (v.Syntax == 2)
+            {
+                *(uint*)value = (uint)h.Value;
+                e = write ? AddSetValue(s, oid, v.Syntax, (uint*)value) : AddGetValue(s, oid, v.Syntax, (uint*)value);
+            }
+            else if (write)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(h.Octets, 0, (System.IntPtr)value, h.Octets.Length);
+                e = AddValue(s, oid, v.Syntax, (sbyte*)value, h.Octets.Length);
+            }
+            else
+            {
+                e = AddGetValue(s, oid, v.Syntax, (sbyte*)value, OctetsSize);
+            }
+        }
+        if (e == 0)
+        {
+            t.Pace(c->delay);
+            e = write ? bce(s) : bcb(s);
+            t.Sent();
+        }
+        for (int k = 0; k < keys.Count && e == 0; k++)
+        {
+            (uint id, uint ix, uint iy) = keys[k];
+            CobraValueTable.Variable v = CobraValueTable.Variables[id];
+            CobraValueTable.Entry h = t.Find(id, ix, iy);
+            byte* value = block + k * SlotSize + OidSize;
+            if (write)
+            {
+                h.Valid = flag == 0;
+                continue;
+            }
+            if (v.Syntax == 2)
+            {
+                h.Value = *(int*)value;
+            }
+            else
+            {
+                int l = v.Syntax == 64 ? 4 : v.Size != 0 ? v.Size : new string((sbyte*)value).Length;
+                h.Octets = new byte[l];
+                System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)value, h.Octets, 0, l);
+            }
+            h.Valid = true;
+        }
+        delete(block);
+        return e;
+    }
 }

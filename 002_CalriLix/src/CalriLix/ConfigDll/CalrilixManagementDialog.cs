@@ -467,7 +467,7 @@ namespace CalriLix.ConfigDll
 				Module1.InvalidateValue(snmp, (uint)12, 0, 0u, 0u);
 				Module1.InvalidateValue(snmp, (uint)10, 0, (uint)i, 0u);
 			}
-			for (i = 0; i < GetReceiverCount(); i++)
+			for (i = 0; i < GetTransmitterCount(); i++)
 			{
 				Module1.InvalidateValue(snmp, (uint)2, 0, (uint)i, 0u);
 				Module1.InvalidateValue(snmp, (uint)7, 0, 0u, 0u);
