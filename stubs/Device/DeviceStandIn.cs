@@ -1,11 +1,15 @@
 // Stand-in for a CalriLix device: its SNMP agent, its discovery announcements and its TFTP
 // server, on one loopback address.
 using System;
+using System.Linq;
+using System.Net;
 
 namespace CalriLix.Stubs.Device
 {
     /// <summary>
-    /// One device on its own address. Start opens its services; Dispose closes them.
+    /// One device on its own address. Start opens its services; Dispose closes them. It starts
+    /// with 4 transmitters, 4 receivers, 8 channels a bundle, mode rate 1024, a MAC made from its
+    /// address (00:50:C2 and the address's last three bytes) and a name made from that MAC.
     /// </summary>
     public partial class DeviceStandIn : IDisposable
     {
@@ -13,6 +17,11 @@ namespace CalriLix.Stubs.Device
         {
             Address = address;
             AdapterAddress = adapterAddress;
+            byte[] ip = IPAddress.Parse(address).GetAddressBytes();
+            Mac = "00:50:C2:" + string.Join(":", ip.Skip(1).Select(b => b.ToString("X2")));
+            Name = "CalriLix-" + Mac.Substring(9).Replace(":", "");
+            HardwareType = 2;
+            AddValues(4, 4, 8);
         }
 
         public string Address;
