@@ -1,50 +1,39 @@
 using System;
-using System.Runtime.InteropServices;
+using System.Text;
 using CalriLix.Stubs.Device;
 using Xunit;
 
 namespace CalriLix.Tests
 {
     /// <summary>
-    /// The device value table on a stand-in device, used as the management dialog uses it; a
-    /// second handle plays the device's side.
+    /// The device value table on a stand-in device, used as the management dialog uses it.
     /// </summary>
     public unsafe class ValueTableTests : IDisposable
     {
-        private readonly DeviceStandIn device = new DeviceStandIn("127.0.0.10");
-        private readonly CCobraSNMP* snmp;
-        private readonly CCobraSNMP* other;
+        const string P = "1.3.6.1.4.1.2680.1";
+        readonly DeviceStandIn device = new DeviceStandIn("127.0.0.10");
+        readonly CCobraSNMP* snmp = (CCobraSNMP*)Module1.@new((ulong)sizeof(CCobraSNMP));
 
         public ValueTableTests()
         {
             device.Start();
-            snmp = Open("127.0.0.10");
-            other = Open("127.0.0.10");
+            fixed (byte* a = Encoding.ASCII.GetBytes("127.0.0.10\0"))
+                Module1.ConstructCobraSnmp(snmp, (sbyte*)a);
+            Module1.SetTimeout(snmp, 1000);
+            Module1.SetRetries(snmp, 1);
+            Module1.SetDelay(snmp, 1);
         }
 
         public void Dispose()
         {
             Module1.DeleteSnmpObject(snmp, 1u);
-            Module1.DeleteSnmpObject(other, 1u);
             device.Dispose();
         }
 
-        private static CCobraSNMP* Open(string address)
-        {
-            CCobraSNMP* c = (CCobraSNMP*)Module1.@new((ulong)sizeof(CCobraSNMP));
-            IntPtr a = Marshal.StringToHGlobalAnsi(address);
-            Module1.ConstructCobraSnmp(c, (sbyte*)a);
-            Marshal.FreeHGlobal(a);
-            Module1.SetTimeout(c, 1000);
-            Module1.SetRetries(c, 1);
-            Module1.SetDelay(c, 1);
-            return c;
-        }
-
-        private static long Read(CCobraSNMP* c, uint id, uint ix, uint iy = 0)
+        long Read(uint id, uint ix, uint iy = 0)
         {
             long value = -1;
-            Assert.Equal(0, Module1.GetValue(c, id, 1, ix, iy, &value));
+            Assert.Equal(0, Module1.GetValue(snmp, id, 0, ix, iy, &value));
             return value;
         }
 
@@ -53,39 +42,47 @@ namespace CalriLix.Tests
         {
             Assert.Equal(4u, Module1.GetTxCount(snmp));
             Assert.Equal(4u, Module1.GetRxCount(snmp));
+            for (uint i = 0; i < 4; i++)
+            {
+                Assert.Equal(i + 1, Read(2, i));
+                device.SetValue(P + ".3.1.1.2." + (i + 1), 2, (int)(100 + i));
+                device.SetValue(P + ".4.1.1.2." + (i + 1), 2, (int)(200 + i));
+            }
             foreach (uint id in new uint[] { 2, 10 })
             {
                 Module1.BeginBulkRead(snmp);
                 for (uint i = 0; i < 4; i++)
-                {
                     Module1.AddBulkValue(snmp, id, 1, i, 0);
-                }
                 Assert.Equal(0, Module1.EndBulkRead(snmp));
             }
-            device.Dispose();
+            // The flag-1 bulk reads went past the cache and filled it: later device values stay unread.
             for (uint i = 0; i < 4; i++)
             {
-                long tx = -1, rx = -1;
-                Assert.Equal(0, Module1.GetValue(snmp, 2, 0, i, 0, &tx));
-                Assert.Equal(0, Module1.GetValue(snmp, 10, 0, i, 0, &rx));
-                Assert.Equal(Read(other, 2, i), tx);
+                device.SetValue(P + ".3.1.1.2." + (i + 1), 2, 0);
+                device.SetValue(P + ".4.1.1.2." + (i + 1), 2, 0);
+            }
+            for (uint i = 0; i < 4; i++)
+            {
+                Assert.Equal(100 + i, Read(2, i));
+                Assert.Equal(200 + i, Read(10, i));
             }
         }
 
         [Fact]
         public void WrittenBundleReachesDeviceAndInvalidateRereadsIt()
         {
-            long value = -1;
             Module1.SetValue(snmp, 2, 77, 1, 0);
             Assert.Equal(0, Module1.WriteValue(snmp, 2, 0, 1, 0));
-            Assert.Equal(77, Read(other, 2, 1));
-            Module1.SetValue(other, 2, 88, 1, 0);
-            Assert.Equal(0, Module1.WriteValue(other, 2, 0, 1, 0));
-            Assert.Equal(0, Module1.GetValue(snmp, 2, 0, 1, 0, &value));
-            Assert.Equal(77, value);
+            Assert.Equal(77, device.ReadValue(P + ".3.1.1.2.2").Value);
+            device.SetValue(P + ".3.1.1.2.2", 2, 88);
+            Assert.Equal(77, Read(2, 1));
             Module1.InvalidateValue(snmp, 2, 0, 1, 0);
-            Assert.Equal(0, Module1.GetValue(snmp, 2, 0, 1, 0, &value));
-            Assert.Equal(88, value);
+            Assert.Equal(88, Read(2, 1));
+            // Flag 1 (SetPersistence) leaves the written value invalidated.
+            Module1.SetValue(snmp, 15, 1, 0, 0);
+            Assert.Equal(0, Module1.WriteValue(snmp, 15, 1, 0, 0));
+            device.SetValue(P + ".2.3.0", 2, 0);
+            Assert.Equal(0, Read(15, 0));
         }
 
         [Fact]
@@ -93,6 +90,7 @@ namespace CalriLix.Tests
         {
             Module1.SetValue(snmp, 6, 3, 0, 0);
             Assert.NotEqual(0, Module1.WriteValue(snmp, 6, 0, 0, 0));
+            Assert.Equal(8, device.ReadValue(P + ".3.1.1.6.1").Value);
             Assert.NotEqual(0, Module1.WriteValue(snmp, 3, 0, 2, 0));
         }
 
@@ -100,31 +98,12 @@ namespace CalriLix.Tests
         public void UpdateAllChannelsWritesEveryTransmitterSubFormat()
         {
             for (uint tx = 0; tx < 4; tx++)
-            {
                 for (uint ch = 0; ch < 8; ch++)
-                {
-                    Module1.SetValue(snmp, 1, 0x1000 + tx * 8 + ch, tx, ch);
-                }
-            }
+                    Module1.SetValue(snmp, 1, 0x2000 + tx * 8 + ch, tx, ch);
             Assert.Equal(0, Module1.UpdateAllChannels(null, snmp));
-            Module1.BeginBulkRead(other);
-            for (uint tx = 0; tx < 4; tx++)
-            {
-                for (uint ch = 0; ch < 8; ch++)
-                {
-                    Module1.AddBulkValue(other, 1, 1, tx, ch);
-                }
-            }
-            Assert.Equal(0, Module1.EndBulkRead(other));
-            for (uint tx = 0; tx < 4; tx++)
-            {
-                for (uint ch = 0; ch < 8; ch++)
-                {
-                    long value = -1;
-                    Module1.GetValue(other, 1, 0, tx, ch, &value);
-                    Assert.Equal(0x1000 + tx * 8 + ch, value);
-                }
-            }
+            for (int tx = 0; tx < 4; tx++)
+                for (int ch = 0; ch < 8; ch++)
+                    Assert.Equal(0x2000 + tx * 8 + ch, device.ReadValue(P + ".3.2.1.3." + (tx + 1) + "." + (ch + 1)).Value);
         }
 
         [Theory]
@@ -134,19 +113,13 @@ namespace CalriLix.Tests
         [InlineData(33u, "19200")]
         public void TextWrittenReadsBackInItsForm(uint id, string text)
         {
-            IntPtr p = Marshal.StringToHGlobalAnsi(text);
             sbyte* buffer = stackalloc sbyte[64];
-            try
-            {
+            fixed (byte* p = Encoding.ASCII.GetBytes(text + "\0"))
                 Assert.Equal(0, Module1.SetText(snmp, id, (sbyte*)p, 0, 0));
-                Assert.Equal(0, Module1.WriteValue(snmp, id, 0, 0, 0));
-                Assert.Equal(0, Module1.GetText(other, id, 0, 0, 0, buffer, 64));
-                Assert.Equal(text, new string(buffer));
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(p);
-            }
+            Assert.Equal(0, Module1.WriteValue(snmp, id, 0, 0, 0));
+            Module1.InvalidateValue(snmp, id, 0, 0, 0);
+            Assert.Equal(0, Module1.GetText(snmp, id, 0, 0, 0, buffer, 64));
+            Assert.Equal(text, new string(buffer));
         }
     }
 }

@@ -8,14 +8,11 @@
 /// </summary>
 internal partial class Module1
 {
-    // An id the device value table does not hold, and a write of a value never stored or read.
+    // An id the device value table does not hold (as the device's noSuchName), a write of a value
+    // neither stored nor read (a request that cannot be made), and the room for a read text.
     internal const int NoSuchValueId = 2;
-    internal const int NoStoredValue = 32;
-
-    // Each value of a request has a slot in one native block: its OID, then its value.
-    private const int OidSize = 64;
+    internal const int NoStoredValue = -1;
     private const int OctetsSize = 256;
-    private const int SlotSize = OidSize + OctetsSize + 8;
 
     /// <summary>
     /// Opens the device at pcaAddress: its SnmpHandle first, then the managed value cache. c comes
@@ -137,38 +134,33 @@ internal partial class Module1
         {
             return NoSuchValueId;
         }
-        CobraValueTable.Entry h = Table(c).Find(id, ix, iy);
+        byte[] octets = new byte[v.Syntax == 64 ? 4 : 6];
+        uint u = 0;
         int e = 0;
-        if (v.Syntax == 4 && v.Size == 6)
+        fixed (byte* p = octets)
         {
-            byte[] octets = new byte[6];
-            fixed (byte* p = octets)
+            if (v.Syntax == 4 && v.Size == 6)
             {
                 e = ParseMac(null, pcaText, p);
             }
-            h.Octets = octets;
-        }
-        else if (v.Syntax == 64)
-        {
-            byte[] octets = new byte[4];
-            fixed (byte* p = octets)
+            else if (v.Syntax == 64)
             {
                 e = avp(null, pcaText, p, 4, 0, 0) == 4 ? 0 : 32;
             }
-            h.Octets = octets;
-        }
-        else if (v.Syntax == 4)
-        {
-            h.Octets = System.Text.Encoding.Default.GetBytes(new string(pcaText));
-        }
-        else
-        {
-            uint u = 0;
-            e = StringToUInt(null, pcaText, &u, 0);
-            h.Value = u;
+            else if (v.Syntax == 4)
+            {
+                octets = System.Text.Encoding.Default.GetBytes(new string(pcaText));
+            }
+            else
+            {
+                e = StringToUInt(null, pcaText, &u, 0);
+            }
         }
         if (e == 0)
         {
+            CobraValueTable.Entry h = Table(c).Find(id, ix, iy);
+            h.Octets = octets;
+            h.Value = u;
             h.Valid = true;
         }
         return e;
@@ -311,34 +303,37 @@ internal partial class Module1
                 return NoStoredValue;
             }
         }
-        byte* block = (byte*)@new((ulong)(keys.Count * SlotSize));
+        // bcb writes each answer through the pointer queued with it: numbers and an IpAddress's
+        // four octets through a uint*, an OCTET STRING's bytes into a buffer of OctetsSize.
+        byte* block = (byte*)@new((ulong)(keys.Count * OctetsSize));
         int e = 0;
         for (int k = 0; k < keys.Count && e == 0; k++)
         {
             (uint id, uint ix, uint iy) = keys[k];
             CobraValueTable.Variable v = CobraValueTable.Variables[id];
             CobraValueTable.Entry h = t.Find(id, ix, iy);
-            sbyte* oid = (sbyte*)(block + k * SlotSize);
-            byte* value = block + k * SlotSize + OidSize;
-            string text = CobraValueTable.Oid(v, ix, iy);
-            for (int i = 0; i < text.Length; i++)
+            byte* value = block + k * OctetsSize;
+            byte[] octets = new byte[(h.Octets == null ? 0 : h.Octets.Length) + 1];
+            h.Octets?.CopyTo(octets, 0);
+            *(uint*)value = (uint)h.Value;
+            fixed (byte* oid = System.Text.Encoding.ASCII.GetBytes(CobraValueTable.Oid(v, ix, iy) + "\0"), p = octets)
             {
-                oid[i] = (sbyte)text[i];
-            }
-            oid[text.Length] = 0;
-            if (v.Syntax == 2)
-            {
-                *(uint*)value = (uint)h.Value;
-                e = write ? AddSetValue(s, oid, v.Syntax, (uint*)value) : AddGetValue(s, oid, v.Syntax, (uint*)value);
-            }
-            else if (write)
-            {
-                System.Runtime.InteropServices.Marshal.Copy(h.Octets, 0, (System.IntPtr)value, h.Octets.Length);
-                e = AddValue(s, oid, v.Syntax, (sbyte*)value, h.Octets.Length);
-            }
-            else
-            {
-                e = AddGetValue(s, oid, v.Syntax, (sbyte*)value, OctetsSize);
+                if (v.Syntax == 4 && !write)
+                {
+                    e = AddGetValue(s, (sbyte*)oid, v.Syntax, (sbyte*)value, OctetsSize);
+                }
+                else if (!write)
+                {
+                    e = AddGetValue(s, (sbyte*)oid, v.Syntax, (uint*)value);
+                }
+                else if (v.Syntax == 2)
+                {
+                    e = AddSetValue(s, (sbyte*)oid, v.Syntax, (uint*)value);
+                }
+                else
+                {
+                    e = AddValue(s, (sbyte*)oid, v.Syntax, (sbyte*)p, octets.Length - 1);
+                }
             }
         }
         if (e == 0)
@@ -352,23 +347,17 @@ internal partial class Module1
             (uint id, uint ix, uint iy) = keys[k];
             CobraValueTable.Variable v = CobraValueTable.Variables[id];
             CobraValueTable.Entry h = t.Find(id, ix, iy);
-            byte* value = block + k * SlotSize + OidSize;
-            if (write)
-            {
-                h.Valid = flag == 0;
-                continue;
-            }
-            if (v.Syntax == 2)
+            byte* value = block + k * OctetsSize;
+            if (!write && v.Syntax == 2)
             {
                 h.Value = *(int*)value;
             }
-            else
+            else if (!write)
             {
-                int l = v.Syntax == 64 ? 4 : v.Size != 0 ? v.Size : new string((sbyte*)value).Length;
-                h.Octets = new byte[l];
-                System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)value, h.Octets, 0, l);
+                h.Octets = new byte[v.Syntax == 64 ? 4 : v.Size != 0 ? v.Size : new string((sbyte*)value).Length];
+                System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)value, h.Octets, 0, h.Octets.Length);
             }
-            h.Valid = true;
+            h.Valid = !write || flag == 0;
         }
         delete(block);
         return e;
