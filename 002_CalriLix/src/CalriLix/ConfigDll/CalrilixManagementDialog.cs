@@ -464,13 +464,13 @@ namespace CalriLix.ConfigDll
 			int i = 0;
 			for (i = 0; i < GetReceiverCount(); i++)
 			{
-				Module1.InvalidateValue(snmp, (uint)12, 0, 0u, 0u);
+				Module1.InvalidateValue(snmp, (uint)12, 0, (uint)i, 0u);
 				Module1.InvalidateValue(snmp, (uint)10, 0, (uint)i, 0u);
 			}
 			for (i = 0; i < GetTransmitterCount(); i++)
 			{
 				Module1.InvalidateValue(snmp, (uint)2, 0, (uint)i, 0u);
-				Module1.InvalidateValue(snmp, (uint)7, 0, 0u, 0u);
+				Module1.InvalidateValue(snmp, (uint)7, 0, (uint)i, 0u);
 			}
 		}
 
