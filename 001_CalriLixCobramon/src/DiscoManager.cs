@@ -28,9 +28,30 @@ namespace CalriLix.Cobramon
             // the dead icon.
             ageToDie = 5000;
         }
+        /// <summary>
+        /// Takes this machine's adapters with their saved address ranges, then starts on the saved
+        /// adapter, or the first one when it is gone.
+        /// </summary>
         public void Init()
         {
-            throw new NotImplementedException();
+            AdapterVector adapters = null;
+            CalriLixElement saved = null;
+            string name = null;
+            adapters = manager.adapters;
+            for (int i = 0; i < adapters.length; ++i)
+            {
+                saved = CalriLixConfiguration.Section.AdapterList[adapters[i].name];
+                if (saved != null)
+                {
+                    adapters[i].ip_start = saved.IPDefaultStart;
+                    adapters[i].ip_end = saved.IPDefaultEnd;
+                    adapters[i].autoassign = saved.AutoAssign == "1";
+                }
+                Adapters.Add(adapters[i].name, adapters[i]);
+            }
+            ageToDie = CobramonApp.GetApp().AgeToDie;
+            name = CalriLixConfiguration.GetValue("CommonSetting", "Adapter Index", adapters[0].name);
+            SetNewAdapter(Adapters.ContainsKey(name) ? name : adapters[0].name);
         }
         public Dictionary<string, Adapter> Adapters { get; set; }
         public List<Device> Devices { get; set; }

@@ -5,7 +5,7 @@ namespace CalriLix.PACNDisco
 {
     public class AdapterVector
     {
-        private List<Adapter> items = new List<Adapter>();
+        internal List<Adapter> items = new List<Adapter>();
         public int length { get { return items.Count; } }
         public Adapter this[int index] { get { return items[index]; } }
     }
