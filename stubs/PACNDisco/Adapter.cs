@@ -85,7 +85,7 @@ namespace CalriLix.PACNDisco
 
         private void heard(byte[] data, IPEndPoint from)
         {
-            string mac = BitConverter.ToString(data, 1, 6);
+            string mac = BitConverter.ToString(data, 1, 6).Replace('-', ':');
             byte[] ip = new byte[4];
             Array.Copy(data, 7, ip, 0, 4);
             lock (devices)
