@@ -66,9 +66,9 @@ namespace CalriLix.Tests
             pm.AddWatchOids(Ip, new List<string> { UpTime, Errors, HwType });
             Dictionary<string, int> types = Changes(new[] { UpTime, Errors, HwType });
             Assert.Equal(new[] { 67, 65, 2 }, new[] { types[UpTime], types[Errors], types[HwType] });
-            pm.EndWatchOids(Ip, new List<string> { Errors, HwType });
+            pm.EndWatchOids(Ip, new List<string> { UpTime, HwType });
             Changes(new string[0]);
-            Assert.Equal(new[] { UpTime }, Changes(new[] { UpTime }).Keys);
+            Assert.Equal(new[] { Errors }, Changes(new[] { Errors }).Keys);
         }
 
         // Collects the device's valid changes over two poll periods, or until all the OIDs came.
