@@ -51,8 +51,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Reads the values of one row (ix, iy) of a step in one request and writes them, one a line.
-    /// Returns 0, or the error of the request; a value the device lacks is written as "?".
+    /// Reads the values of one row (ix, iy) of a step from the device in one request and writes
+    /// them, one a line. Returns 0, or the error of the request.
     /// </summary>
     internal static unsafe int WriteReportRow(CG_Report* c, System.IO.TextWriter w, uint[] ids, uint ix, uint iy, string indent)
     {
@@ -61,8 +61,7 @@ internal partial class Module1
         BeginBulkRead(c->snmp);
         foreach (uint id in ids)
         {
-            InvalidateValue(c->snmp, id, 0, ix, iy);
-            AddBulkValue(c->snmp, id, 0, ix, iy);
+            AddBulkValue(c->snmp, id, 1, ix, iy);
         }
         e = EndBulkRead(c->snmp);
         if (e != 0)
@@ -71,7 +70,8 @@ internal partial class Module1
         }
         foreach (uint id in ids)
         {
-            w.WriteLine(indent + ReportNames[id] + " = " + (GetText(c->snmp, id, 0, ix, iy, text, 256) == 0 ? new string(text) : "?"));
+            GetText(c->snmp, id, 0, ix, iy, text, 256);
+            w.WriteLine(indent + ReportNames[id] + " = " + new string(text));
         }
         return 0;
     }
