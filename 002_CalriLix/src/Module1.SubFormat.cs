@@ -140,17 +140,17 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// What the advanced screen may change on a hardware type (value 19): its low byte is the
-    /// interface type; bit 8 marks a device taking the alternate mode rates and a processor mode,
-    /// bit 9 one taking tags. Interface type 0 has a fixed mode rate.
+    /// What the advanced screen may change on a hardware type (value 19), which is also the
+    /// interface type: type 0 has a fixed mode rate, type 1 the four even ones, types from 2 on
+    /// every mode rate, a processor mode and tags.
     /// </summary>
     internal static void HardwareLimits(int iHardwareType, out int iIFType, out int iModeRateSize, out int iModeRateWriteable, out int iProcModeWriteable, out int iTagEnableWriteable)
     {
-        iIFType = iHardwareType & 0xFF;
-        iModeRateSize = (iHardwareType & 0x100) != 0 ? 8 : 4;
-        iModeRateWriteable = iIFType != 0 ? 1 : 0;
-        iProcModeWriteable = (iHardwareType & 0x100) != 0 ? 1 : 0;
-        iTagEnableWriteable = (iHardwareType & 0x200) != 0 ? 1 : 0;
+        iIFType = iHardwareType;
+        iModeRateWriteable = iHardwareType != 0 ? 1 : 0;
+        iModeRateSize = iHardwareType >= 2 ? 8 : 4;
+        iProcModeWriteable = iHardwareType >= 2 ? 1 : 0;
+        iTagEnableWriteable = iProcModeWriteable;
     }
 
     /// <summary>

@@ -23,12 +23,12 @@ namespace CalriLix.ConfigDll
 		private TextBox[] mpri_Boxes;
 
 		/// <summary>
-		/// The hardware type sets what may be changed; a type that cannot be read leaves every
-		/// value but the free cycles writeable.
+		/// The hardware type sets what may be changed; a type that cannot be read, as type 0,
+		/// leaves the mode rate fixed.
 		/// </summary>
 		private unsafe void InitDialog()
 		{
-			long value = 0x3FF;
+			long value = 0;
 			window.Title = "Advanced Configuration";
 			Module1.InvalidateValue(CobraSNMP, 19u, 0, 0u, 0u);
 			Module1.GetValue(CobraSNMP, 19u, 0, 0u, 0u, &value);
