@@ -19,8 +19,8 @@ namespace CalriLix.Tests
             return value;
         }
 
-        // The transmitter screen: what its validator stores, its flush writes (bundle, then bdl),
-        // and a fresh table reads it back as the same sub-format choice.
+        // The transmitter screen: it reads the transmitter, its validator stores the changes, its
+        // flush writes them (bundle, then bdl), and a fresh table reads the same choice back.
         [Fact]
         public void TransmitterSettingsReachTheDevice()
         {
@@ -31,6 +31,13 @@ namespace CalriLix.Tests
             try
             {
                 int rate = (int)Read(s, 13, 0, 0);
+                for (uint id = 3; id <= 5; id++)
+                    Read(s, id, 1, 0);
+                for (uint y = 0; y < Module1.bdg(s, 1); y++)
+                {
+                    Read(s, 0, 1, y);
+                    Read(s, 1, 1, y);
+                }
                 Module1.SetValue(s, 2, 4321, 1, 0);
                 Module1.SetValue(s, 0, 512, 1, 7);
                 Module1.SetValue(s, 1, Module1.SubFormatValue(null, rate, Module1.SubFormatWord(19)), 1, 7);

@@ -99,8 +99,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Writes a new mode rate and, when it differs from the device's, moves every transmitter
-    /// channel's sub format to it through UpdateAllChannels. Returns 0 or the first error.
+    /// Writes a mode rate that differs from the device's and moves every transmitter channel's sub
+    /// format to it through UpdateAllChannels; the same rate writes nothing. Returns 0 or the
+    /// first error.
     /// </summary>
     internal static unsafe int WriteModeRate(CG_SubFormat* c, CCobraSNMP* pSNMP, int iModeRate)
     {
@@ -114,17 +115,25 @@ internal partial class Module1
         }
         SetValue(pSNMP, 13, iModeRate, 0, 0);
         e = WriteValue(pSNMP, 13, 0, 0, 0);
+        if (e != 0)
+        {
+            return e;
+        }
+        BeginBulkRead(pSNMP);
+        for (uint x = 0; x < GetTxCount(pSNMP); x++)
+        {
+            for (uint y = 0; y < bdg(pSNMP, x); y++)
+            {
+                AddBulkValue(pSNMP, 1, 1, x, y);
+            }
+        }
+        e = EndBulkRead(pSNMP);
         for (uint x = 0; e == 0 && x < GetTxCount(pSNMP); x++)
         {
-            uint r = bdg(pSNMP, x);
-            for (uint y = 0; e == 0 && y < r; y++)
+            for (uint y = 0; y < bdg(pSNMP, x); y++)
             {
-                InvalidateValue(pSNMP, 1, 0, x, y);
-                e = GetValue(pSNMP, 1, 0, x, y, &value);
-                if (e == 0)
-                {
-                    SetValue(pSNMP, 1, SubFormatValue(c, iModeRate, (int)value), x, y);
-                }
+                GetValue(pSNMP, 1, 0, x, y, &value);
+                SetValue(pSNMP, 1, SubFormatValue(c, iModeRate, (int)value), x, y);
             }
         }
         return e != 0 ? e : UpdateAllChannels(c, pSNMP);
@@ -262,6 +271,10 @@ internal partial class Module1
     /// </summary>
     internal static string[] SnmpVariable(int group, int index)
     {
+        if (group < 0 || group >= SnmpGroups.Length)
+        {
+            return null;
+        }
         foreach (string row in SnmpVariables)
         {
             string[] e = row.Split(' ');
