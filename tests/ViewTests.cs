@@ -48,7 +48,7 @@ namespace CalriLix.Tests
                     {
                         Match load = loads.LastOrDefault(l => l.Index < m.Index) ?? loads[0];
                         var names = views[ViewOf(load)];
-                        string name = m.Groups[1].Success ? m.Groups[1].Value : m.Groups[3].Value;
+                        string name = m.Groups[1].Success ? m.Groups[1].Value : "key " + m.Groups[3].Value;
                         if (!m.Groups[2].Success)
                         {
                             names.Add(name);
@@ -73,6 +73,13 @@ namespace CalriLix.Tests
             return views.Select(v => new object[] { v });
         }
 
+        static bool InResources(XElement element)
+        {
+            XElement scope = element.Ancestors().FirstOrDefault(e => e.Name.LocalName.EndsWith(".Resources")
+                || e.Name.LocalName == "ResourceDictionary" || e.Name.LocalName.EndsWith("Template"));
+            return scope != null && !scope.Name.LocalName.EndsWith("Template");
+        }
+
         [Theory]
         [MemberData(nameof(Views))]
         public void ViewHoldsEveryNameItsCodeLooksUp(string view)
@@ -82,9 +89,10 @@ namespace CalriLix.Tests
             XElement root = XDocument.Load(path).Root;
             Assert.Equal(Wpf, root.Name.Namespace);
             Assert.Null(root.Attribute(X + "Class"));
+            // A name in a resource dictionary (not inside a template there) cannot be found.
             var declared = new HashSet<string>(root.DescendantsAndSelf().Attributes()
-                .Where(a => a.Name == X + "Name" || a.Name == X + "Key" || a.Name == "Name")
-                .Select(a => a.Value));
+                .Where(a => a.Name == X + "Key" || (a.Name == X + "Name" || a.Name == "Name") && !InResources(a.Parent))
+                .Select(a => (a.Name == X + "Key" ? "key " : "") + a.Value));
             HashSet<string> wanted;
             LookedUp.TryGetValue(view, out wanted);
             string[] missing = (wanted ?? new HashSet<string>()).Except(declared).OrderBy(n => n).ToArray();
