@@ -8,7 +8,7 @@ namespace CalriLix.Tests
     {
         static CCobraSNMP* Open(string ip)
         {
-            return Module1.OpenCobraSnmp(new CobraConfig { IP = ip, Timeout = 500, Retries = 1, Delay = 0 });
+            return Module1.OpenCobraSnmp(ip, new CobraConfig { Timeout = 500, Retries = 1, Delay = 0 });
         }
 
         static long Read(CCobraSNMP* s, uint id, uint ix, uint iy)

@@ -152,27 +152,6 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Opens the device at ip with the config's communities, timeout, retries and delay.
-    /// </summary>
-    internal static unsafe CCobraSNMP* OpenReportDevice(string ip, CalriLix.ConfigDll.CobraConfig config)
-    {
-        System.IntPtr address = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(ip);
-        System.IntPtr read = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(config.ReadCommunity);
-        System.IntPtr write = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(config.WriteCommunity);
-        CCobraSNMP* s = (CCobraSNMP*)@new((ulong)sizeof(CCobraSNMP));
-        ConstructCobraSnmp(s, (sbyte*)address);
-        SetTimeout(s, config.Timeout);
-        SetRetries(s, config.Retries);
-        SetReadCommunity(s, (sbyte*)read);
-        SetWriteCommunity(s, (sbyte*)write);
-        SetDelay(s, config.Delay);
-        System.Runtime.InteropServices.Marshal.FreeHGlobal(address);
-        System.Runtime.InteropServices.Marshal.FreeHGlobal(read);
-        System.Runtime.InteropServices.Marshal.FreeHGlobal(write);
-        return s;
-    }
-
-    /// <summary>
     /// Writes the report of every device in ips into dir, each in the file named by its MAC
     /// address: opens the device on c, writes it and frees it. A device that does not answer is
     /// told in status and the next one goes on; a stop ends the run. Returns the reports written.
@@ -187,7 +166,7 @@ internal partial class Module1
             {
                 break;
             }
-            c->snmp = OpenReportDevice(ip, config);
+            c->snmp = OpenCobraSnmp(ip, config);
             if (GetText(c->snmp, 17u, 0, 0u, 0u, mac, 64) != 0)
             {
                 status(ip + ": no answer, no report written");

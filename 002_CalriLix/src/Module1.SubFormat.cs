@@ -246,12 +246,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Opens the device a configuration names, with its communities, timeout, retries and delay.
+    /// Opens the device at ip with the config's communities, timeout, retries and delay.
     /// </summary>
-    internal static unsafe CCobraSNMP* OpenCobraSnmp(CalriLix.ConfigDll.CobraConfig config)
+    internal static unsafe CCobraSNMP* OpenCobraSnmp(string ipText, CalriLix.ConfigDll.CobraConfig config)
     {
         CCobraSNMP* s = (CCobraSNMP*)@new((ulong)sizeof(CCobraSNMP));
-        fixed (byte* ip = System.Text.Encoding.ASCII.GetBytes(config.IP + "\0"))
+        fixed (byte* ip = System.Text.Encoding.ASCII.GetBytes(ipText + "\0"))
         fixed (byte* read = System.Text.Encoding.ASCII.GetBytes(config.ReadCommunity + "\0"))
         fixed (byte* write = System.Text.Encoding.ASCII.GetBytes(config.WriteCommunity + "\0"))
         {

@@ -7,7 +7,7 @@ namespace CalriLix.ConfigDll
 	{
 		private unsafe void InitSnmp()
 		{
-			snmp = Module1.OpenCobraSnmp(config);
+			snmp = Module1.OpenCobraSnmp(config.IP, config);
 		}
 
 		/// <summary>
