@@ -8,5 +8,6 @@ namespace CalriLix.PACNFirm
         private List<Version> items = new List<Version>();
         public int length { get { return items.Count; } }
         public Version this[int index] { get { return items[index]; } }
+        internal void add(Version version) { items.Add(version); }
     }
 }
