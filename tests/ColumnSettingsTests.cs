@@ -67,6 +67,8 @@ namespace CalriLix.Tests
         [InlineData("1.3.6.1.2.1.1.5.0,", false)]
         [InlineData("1.3.a.1", false)]
         [InlineData(".1.3", false)]
+        [InlineData("1.3.6.1.2.1.1 6.0", false)]
+        [InlineData("1x2", false)]
         public void OidListsAreChecked(string oids, bool valid)
         {
             Assert.Equal(valid, OidManager.isValidOids(oids));

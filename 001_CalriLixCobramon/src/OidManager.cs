@@ -12,11 +12,10 @@ namespace CalriLix.Cobramon
     internal class OidManager
     {
         /// <summary>
-        /// The unescaped dot matches any character, so "1x2" also passes; a single OID must start
-        /// and end with a digit.
+        /// A single OID must start and end with a digit.
         /// </summary>
         static Regex oidRegex = 
-            new Regex(@"^(\d)+(.\d+)*$");
+            new Regex(@"^(\d)+(\.\d+)*$");
         public OidManager()
         {
             SuspendColumns = new List<Column>();
