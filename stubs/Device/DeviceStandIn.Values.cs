@@ -88,7 +88,7 @@ namespace CalriLix.Stubs.Device
             Add(SysName, 4, null, true);
             Add(P + ".2.10.0", 64, new byte[] { 255, 255, 255, 0 }, true, 4);
             Add("1.3.6.1.2.1.1.4.0", 4, new byte[0], true);
-            Add(SysDescr, 4, Encoding.ASCII.GetBytes("CalriLix device stand-in, firmware 1.0"), false);
+            Add(SysDescr, 4, null, false);
             Add(SysUpTime, 67, null, false);
             Add(P + ".1.3.3.0", 2, 0, false);
             Add(Errors, 65, null, false);
@@ -96,8 +96,9 @@ namespace CalriLix.Stubs.Device
 
         /// <summary>
         /// The value the device has at oid (a copy), or null when it has none. sysName, the
-        /// hardware type and the MAC come from Name, HardwareType and Mac; sysUpTime counts
-        /// hundredths of a second from the first Start, Errors one a second.
+        /// hardware type and the MAC come from Name, HardwareType and Mac, sysDescr names
+        /// FirmwareVersion; sysUpTime counts hundredths of a second from the first Start, Errors
+        /// one a second.
         /// </summary>
         internal SnmpVariable ReadValue(string oid)
         {
@@ -112,6 +113,7 @@ namespace CalriLix.Stubs.Device
                     case SysUpTime: data = (uint)(o_clock.ElapsedMilliseconds / 10); break;
                     case Errors: data = (uint)(o_clock.ElapsedMilliseconds / 1000); break;
                     case SysName: data = Encoding.ASCII.GetBytes(Name); break;
+                    case SysDescr: data = Encoding.ASCII.GetBytes("CalriLix device stand-in, firmware " + FirmwareVersion); break;
                     case HwType: data = HardwareType; break;
                     case MacAddress: data = Mac.Split(':').Select(h => Convert.ToByte(h, 16)).ToArray(); break;
                 }
@@ -121,7 +123,7 @@ namespace CalriLix.Stubs.Device
 
         /// <summary>
         /// Stores a value with no access check (adding oid read-only when the device has none), as
-        /// the device itself changes it: e.g. SetValue(SysDescr, 4, bytes) after a firmware update.
+        /// the device itself changes it.
         /// </summary>
         internal void SetValue(string oid, int syntax, object data)
         {
