@@ -344,9 +344,11 @@ namespace CalriLix.Cobramon
 			ipDialog.ShowDialog(window);
 			if (ipDialog.IP != ip)
 			{
-				// The new IP is written to both the device record and the row at the same index,
-				// so the list shows it before the next discovery pass.
-				CobramonApp.GetApp().DManager.Devices[index].ip =ipDialog.IP; 
+				// The new IP goes to the row's device, found by its MAC, and to the row, so the list
+				// shows it before the next discovery pass; the poller's watch moves with it.
+				CobramonApp.GetApp().DManager.GetDevice(mac).ip =ipDialog.IP; 
+				CobramonApp.GetApp().PManager.Poller.end_device_watch(ip);
+				CobramonApp.GetApp().PManager.AddToWatch(ipDialog.IP);
 				values[index]["IP Address"] = ipDialog.IP;
 				deviceList.Items.Refresh();
 			}
