@@ -104,6 +104,9 @@ namespace CalriLix.Tests
             for (int tx = 0; tx < 4; tx++)
                 for (int ch = 0; ch < 8; ch++)
                     Assert.Equal(0x2000 + tx * 8 + ch, device.ReadValue(P + ".3.2.1.3." + (tx + 1) + "." + (ch + 1)).Value);
+            // A channel of the first transmitter that cannot be written fails the whole walk.
+            Module1.InvalidateValue(snmp, 1, 0, 0, 0);
+            Assert.NotEqual(0, Module1.UpdateAllChannels(null, snmp));
         }
 
         [Theory]

@@ -140,7 +140,10 @@ namespace CalriLix.Cobramon
                     else
                     {
                         pm.Poller.end_device_watch(oldIp);
-                        pm.AddToWatch(newDevices[i].ip);
+                        if (newDevices[i].age < ageToDie)
+                        {
+                            pm.AddToWatch(newDevices[i].ip);
+                        }
                     }
                 }
             }

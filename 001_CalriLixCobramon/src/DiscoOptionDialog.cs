@@ -122,7 +122,7 @@ namespace CalriLix.Cobramon
             try
             {
                 neuswitch = (UISwitch)Enum.Parse(typeof(UISwitch), neuvalue);
-                neuvalue = CalriLixConfiguration.GetValue("CommonSetting", "CC_UIMask", defaultvalue);
+                neuvalue = CalriLixConfiguration.GetValue("CommonSetting", "CC_UIMask", maskswitch.ToString());
                 maskswitch = (UISwitch)Enum.Parse(typeof(UISwitch), neuvalue);
             }
             catch (Exception e)

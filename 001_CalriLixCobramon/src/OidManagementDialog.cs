@@ -111,7 +111,7 @@ namespace CalriLix.Cobramon
             this.cancelButton.Click += new RoutedEventHandler(this.OnCancel);
 
             // Items in the available list are sorted by their own text, in descending order.
-            SortDescription sd = new SortDescription("Content", ListSortDirection.Descending);
+            SortDescription sd = new SortDescription("", ListSortDirection.Descending);
             this.availableOids.Items.SortDescriptions.Add(sd);
         }
         

@@ -94,6 +94,8 @@ namespace CalriLix.Cobramon
 
         public void ShowDialog(Window owner)
         {
+            if (window == null)
+                return;
             InitDialog();
 
             window.Owner = owner;
@@ -109,8 +111,8 @@ namespace CalriLix.Cobramon
 
         /// <summary>
         /// Loads the window from loose XAML under the resource path at run time, so every FindName
-        /// key here must match an x:Name in that file. On failure only a message box appears, and
-        /// the fields stay null for ShowDialog.
+        /// key here must match an x:Name in that file. On failure only a message box appears; a
+        /// window that did not load is not shown, and IsOK stays false.
         /// </summary>
         protected virtual void InitComponent()
         {
@@ -155,6 +157,8 @@ namespace CalriLix.Cobramon
             }
             catch (Exception e)
             {
+                if (stream != null)
+                    stream.Close();
                 MessageBox.Show("Dialog Initializing Error : " + e.Message);
             }
         }
@@ -314,7 +318,7 @@ namespace CalriLix.Cobramon
                 {
                     // The file is opened only to read its length. A file that is missing or locked
                     // cancels the update.
-                    FileStream stream = new FileStream(selectVersion.path, FileMode.Open);
+                    FileStream stream = new FileStream(selectVersion.path, FileMode.Open, FileAccess.Read);
                     fileSize = (int)stream.Length;
                     stream.Close();
                 }

@@ -23,21 +23,27 @@ namespace CalriLix.Cobramon
         {
             string dblocation = null;
             System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
-            dblocation = CobramonApp.GetApp().DatabaseLocation;
-            Upload.init(dblocation);
-            dbLocation = dblocation;
-            Upload.debug = 
-                (CalriLixConfiguration.GetValue("TFTP", "Debug", 0) != 0);
-            Upload.holdoff = CalriLixConfiguration.GetValue(
-                "TFTP", "Hold off", 100);
-            Upload.retries = CalriLixConfiguration.GetValue(
-                "TFTP", "Retry Count", 2);
-            Upload.timeout = CalriLixConfiguration.GetValue(
-                "TFTP", "Timeout", 3000);
-            Upload.write_timeout = CalriLixConfiguration.GetValue(
-                "TFTP", "Write Timeout", 10000);
-            isInit = true;
-            System.Windows.Input.Mouse.OverrideCursor = null;
+            try
+            {
+                dblocation = CobramonApp.GetApp().DatabaseLocation;
+                Upload.init(dblocation);
+                dbLocation = dblocation;
+                Upload.debug = 
+                    (CalriLixConfiguration.GetValue("TFTP", "Debug", 0) != 0);
+                Upload.holdoff = CalriLixConfiguration.GetValue(
+                    "TFTP", "Hold off", 100);
+                Upload.retries = CalriLixConfiguration.GetValue(
+                    "TFTP", "Retry Count", 2);
+                Upload.timeout = CalriLixConfiguration.GetValue(
+                    "TFTP", "Timeout", 3000);
+                Upload.write_timeout = CalriLixConfiguration.GetValue(
+                    "TFTP", "Write Timeout", 10000);
+                isInit = true;
+            }
+            finally
+            {
+                System.Windows.Input.Mouse.OverrideCursor = null;
+            }
         }
         /// <summary>
         /// Updates devices in order, stopping at the first failure or cancellation; status 1 is

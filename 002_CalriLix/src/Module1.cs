@@ -1374,7 +1374,7 @@ internal partial class Module1
 
     /// <summary>
     /// Walks every channel index of every group reported by pSNMP and calls WriteValue on each. The result
-    /// is the value of the last WriteValue call made, or 0 when no calls are made.
+    /// is the first failing WriteValue's error, which ends the walk, or 0.
     /// </summary>
     internal static unsafe int UpdateAllChannels(CG_SubFormat* c, CCobraSNMP* pSNMP)
     {
@@ -1392,9 +1392,7 @@ internal partial class Module1
                 i = WriteValue(pSNMP, 1, 0, e, h);
                 if (i != 0)
                 {
-                    // This break leaves only the inner loop. The outer loop then goes on with the
-                    // next group, and a later call can replace a non-zero i.
-                    break;
+                    return i;
                 }
             }
         }

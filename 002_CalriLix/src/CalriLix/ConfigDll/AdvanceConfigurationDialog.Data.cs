@@ -26,7 +26,7 @@ namespace CalriLix.ConfigDll
 		/// The hardware type sets what may be changed; a type that cannot be read, as type 0,
 		/// leaves the mode rate fixed.
 		/// </summary>
-		private unsafe void InitDialog()
+		private unsafe bool InitDialog()
 		{
 			long value = 0;
 			window.Title = "Advanced Configuration";
@@ -45,7 +45,9 @@ namespace CalriLix.ConfigDll
 			if (mpri_UpdateScreen() != 0)
 			{
 				window.Close();
+				return false;
 			}
+			return true;
 		}
 
 		private unsafe int mpri_UpdateScreenAll()

@@ -17,7 +17,8 @@ namespace CalriLix.ConfigDll
 		/// </summary>
 		public void ShowDialog(Window owner)
 		{
-			InitDialog();
+			if (!InitDialog())
+				return;
 			window.Owner = owner;
 			window.ShowDialog();
 		}

@@ -498,13 +498,13 @@ namespace CalriLix.ConfigDll
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)7, 1, i, 0u);
+				Module1.AddBulkValue(snmp, (uint)12, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)2, 1, i, 0u);
+				Module1.AddBulkValue(snmp, (uint)10, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
 

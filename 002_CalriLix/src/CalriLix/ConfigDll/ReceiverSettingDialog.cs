@@ -44,7 +44,8 @@ namespace CalriLix.ConfigDll
         public void ShowDialog(Window owner)
         {
             isOK = false;
-            InitDialog();
+            if (!InitDialog())
+                return;
             window.Owner = owner;
             window.ShowDialog();
         }
@@ -122,7 +123,7 @@ namespace CalriLix.ConfigDll
             window.Close();
         }
 
-        private unsafe void InitDialog()
+        private unsafe bool InitDialog()
         {
             window.Title = String.Format("Receiver {0} Configuration", rxIndex + 1);
 
@@ -131,7 +132,9 @@ namespace CalriLix.ConfigDll
             if (this.mpri_UpdateScreen() != 0) 
             {
                 window.Close();
+                return false;
             }
+            return true;
         }
 
         private unsafe void mpri_VoidRx()

@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Threading;
+using System.Windows.Threading;
 
 namespace CalriLix.ConfigDll
 {
@@ -135,10 +136,10 @@ namespace CalriLix.ConfigDll
 
             threadReportAll = new Thread(new ThreadStart(WriteAllReport));
             threadReportAll.Start();
+            write.IsEnabled = false;
 
-            // This code is needed since we are updating the UI controls in a thread
-            // BUT it is blocking the main thread (b/c this dialog was shown modally).
-            // We must update the progress bar and text, so signal an event
+            // The write thread signals an event for each step; the label and the bar are set here
+            // and the window's queue is run, so they repaint and Exit can stop the write.
             while (!isDone)
             {
                 if (updateStatusEvent.WaitOne())
@@ -146,10 +147,12 @@ namespace CalriLix.ConfigDll
                     status.Content = statusMsg;
                     progress.Value = progressValue;
                     updateStatusEvent.Reset();
+                    window.Dispatcher.Invoke(new Action(delegate { }), DispatcherPriority.Background);
                 }
             }
 
             threadReportAll.Join();
+            write.IsEnabled = true;
 
             active = false;
             Mouse.OverrideCursor = null;

@@ -48,7 +48,8 @@ namespace CalriLix.ConfigDll
         // Process messageto show, but wait until dialog id done to return to caller
         public void ShowDialog(Window owner)
         {
-            InitDialog();
+            if (!InitDialog())
+                return;
             window.Owner = owner;
             window.ShowDialog();
         }
@@ -158,7 +159,7 @@ namespace CalriLix.ConfigDll
                     txSubFormat[i].SelectedIndex = index;   // Select the same index for all pairs
         }
 
-        private unsafe void InitDialog()
+        private unsafe bool InitDialog()
         {
             this.window.Title = String.Format("Transmitter {0} Configuration", txIndex + 1);
 
@@ -167,7 +168,9 @@ namespace CalriLix.ConfigDll
             if (this.mpri_UpdateScreen() != 0)
             {
                 window.Close();
+                return false;
             }
+            return true;
         }
 
         private unsafe void mpri_VoidTx()
