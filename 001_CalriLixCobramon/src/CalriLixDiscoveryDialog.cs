@@ -345,10 +345,12 @@ namespace CalriLix.Cobramon
 			if (ipDialog.IP != ip)
 			{
 				// The new IP goes to the row's device, found by its MAC, and to the row, so the list
-				// shows it before the next discovery pass; the poller's watch moves with it.
+				// shows it before the next discovery pass; the poller's watch moves with it, for a
+				// device that is alive.
 				CobramonApp.GetApp().DManager.GetDevice(mac).ip =ipDialog.IP; 
 				CobramonApp.GetApp().PManager.Poller.end_device_watch(ip);
-				CobramonApp.GetApp().PManager.AddToWatch(ipDialog.IP);
+				if (values[index]["S"] == CobramonApp.ActiveIcon)
+					CobramonApp.GetApp().PManager.AddToWatch(ipDialog.IP);
 				values[index]["IP Address"] = ipDialog.IP;
 				deviceList.Items.Refresh();
 			}
@@ -524,6 +526,8 @@ namespace CalriLix.Cobramon
 					// three fixed columns count too, so the first watch column is at index 3.
 					int index = GetColumnIndex(column.Name);
 					CobramonApp.GetApp().DManager.EndWatchColumn(column);
+					if (lastSortHeader != null && lastSortHeader.Column == gv.Columns[index])
+						lastSortHeader = null;
 					gv.Columns.RemoveAt(index);
 				}
 				finally
@@ -698,6 +702,7 @@ namespace CalriLix.Cobramon
 			// Clearing also drops the sort arrow header. The three fixed columns always come
 			// first, then the watch columns in their saved order.
 			gv.Columns.Clear();			
+			lastSortHeader = null;
 			column = new GridViewColumn();
 			column.Header = "S";
 			column.CellTemplate = (DataTemplate)window.Resources["ActiveGraphic"];

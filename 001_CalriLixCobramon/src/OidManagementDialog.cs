@@ -288,8 +288,8 @@ namespace CalriLix.Cobramon
             dialog = new EditOidDialog(type);
             dialog.Name = name;
             int b1, b2;
-            b1 = item.IndexOf("[");
-            b2 = item.IndexOf("]");
+            b1 = item.IndexOf("--[") + 2;
+            b2 = item.LastIndexOf("]");
             string oid = item.Substring(b1 + 1, b2 - b1 - 1);
             dialog.Oid = oid;
             dialog.ShowDialog(this.window); // will popup edit dialog
@@ -370,8 +370,8 @@ namespace CalriLix.Cobramon
 
             List<Column> watchedColumns = new List<Column>();
             List<Column> origColumns = CobramonApp.GetApp().OManager.WatchColumns;
-            // isModified only tracks changes to the watch list, either its length or the order of
-            // names. Edits and deletions in the available list do not set it.
+            // isModified only tracks changes to the watch list: its length, the order of names or a
+            // watched entry's oids. Edits and deletions in the available list do not set it.
             if (origColumns.Count != this.watchListOids.Items.Count)
             {
                 this.isModified = true;
@@ -379,6 +379,11 @@ namespace CalriLix.Cobramon
 
             for (int index = 0; index < this.watchListOids.Items.Count; ++index)
             {
+                // The oids are compared before GetColumn applies the entry's oids to the column.
+                if (index < origColumns.Count && (string)this.watchListOids.Items[index] != this.CreateItemString(origColumns[index]))
+                {
+                    this.isModified = true;
+                }
                 Column column = this.GetColumn((string)this.watchListOids.Items[index]);
                 column.Order = index;
                 column.IsWatching = true;
@@ -498,8 +503,8 @@ namespace CalriLix.Cobramon
             string oidString = null;
             string name = item.Substring(0, item.IndexOf("--["));
             int b1, b2;
-            b1 = item.IndexOf("[");
-            b2 = item.IndexOf("]");
+            b1 = item.IndexOf("--[") + 2;
+            b2 = item.LastIndexOf("]");
             oidString = item.Substring(b1 + 1, b2 - b1 - 1);
             column = CobramonApp.GetApp().OManager.GetByName(name);
             if (column != null)

@@ -152,6 +152,8 @@ namespace CalriLix.ConfigDll
             }
 
             threadReportAll.Join();
+            status.Content = statusMsg;
+            progress.Value = progressValue;
             write.IsEnabled = true;
 
             active = false;
