@@ -46,7 +46,7 @@ internal partial class Module1
         li = true;
     }
 
-    internal static unsafe void atk(b.LanguageSupport* c)
+    internal static unsafe void atk(CrtImplementationDetails.LanguageSupport* c)
     {
         if (NeedsInitialization())
         {

@@ -170,7 +170,7 @@ internal partial class Module1
     /// The message is set before asw runs, so a load failure inside asw reports the
     /// default-appdomain text.
     /// </summary>
-    internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* c)
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* c)
     {
         SetHandleCellTarget((GcHandleCell*)c, new System.Text.StringBuilder("The C++ module failed to load while attempting to " + "initialize the default appdomain." + "\n").ToString());
         asw();
@@ -178,7 +178,7 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe void InitializeUninitializer(b.LanguageSupport* c)
+    internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* c)
     {
         // The message is set before registration, so a failure while registering DomainUnload
         // reports this text.
@@ -248,7 +248,7 @@ internal partial class Module1
 
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe void Cleanup(b.LanguageSupport* c, System.Exception innerException)
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* c, System.Exception innerException)
     {
         try
         {
@@ -280,7 +280,7 @@ internal partial class Module1
 
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe void Initialize(b.LanguageSupport* c)
+    internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* c)
     {
         bool n = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -339,13 +339,13 @@ internal partial class Module1
     /// The cell gets a valid handle before any SetHandleCellTarget call. Every constructed cell
     /// must be passed to DestroyLanguageSupport to free that handle.
     /// </summary>
-    internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* c)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* c)
     {
         AllocHandleCell((GcHandleCell*)c);
         return c;
     }
 
-    internal static unsafe void DestroyLanguageSupport(b.LanguageSupport* c)
+    internal static unsafe void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* c)
     {
         FreeHandleCell((GcHandleCell*)c);
         return;
@@ -689,7 +689,7 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static System.ModuleHandle GetModuleHandle()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     /// <summary>
@@ -1475,19 +1475,19 @@ internal partial class Module1
     /// that can be read through native pointers.
     /// </summary>
     [System.Runtime.CompilerServices.FixedAddressValueType()]
-    internal static b.Progress.State StartupProgress;
+    internal static CrtImplementationDetails.Progress.State StartupProgress;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
     internal static bool UnloadRegistered;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
-    internal static b.Progress.State ShutdownProgress;
+    internal static CrtImplementationDetails.Progress.State ShutdownProgress;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
-    internal static b.Progress.State UnloadProgress;
+    internal static CrtImplementationDetails.Progress.State UnloadProgress;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
     internal static int ExitInProgress;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
     internal static int ExitHookArmed;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
-    internal static b.Progress.State ExitProgress;
+    internal static CrtImplementationDetails.Progress.State ExitProgress;
     [System.Runtime.CompilerServices.FixedAddressValueType()]
     internal static ulong __exit_list_size_app_domain = default(ulong);
     [System.Runtime.CompilerServices.FixedAddressValueType()]

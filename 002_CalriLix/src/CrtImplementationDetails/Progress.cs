@@ -1,4 +1,4 @@
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// How far a start-up or shut-down stage has gone.

@@ -1,4 +1,4 @@
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Module start-up state: a handle cell holding the current load-failure message.

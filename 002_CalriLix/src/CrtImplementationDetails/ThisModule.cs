@@ -1,4 +1,4 @@
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Marks this module, so its handle can be found.
