@@ -145,7 +145,7 @@ internal partial class Module1
             }
             else if (v.Syntax == 64)
             {
-                e = avp(null, pcaText, p, 4, 0, 0) == 4 ? 0 : 32;
+                e = ParseOctets(null, pcaText, p, 4, 0, 0) == 4 ? 0 : 32;
             }
             else if (v.Syntax == 4)
             {

@@ -9,24 +9,23 @@ internal partial class Module1
     internal static uint __native_vcclrit_reason = unchecked((uint)-1);
     // 0 while the native start-up has not run, 2 once it has.
     internal static int __native_startup_state;
-    // lf: this domain's start-up ran; li: the default domain's start-up ran; lh: the unload
-    // handler is registered; lr: the native runtime was started here and must be ended here.
-    internal static bool lf;
-    internal static bool li;
-    internal static bool lh;
-    internal static bool lr;
+    // NativeRuntimeStarted: the native runtime was started here and must be ended here.
+    internal static bool InitializedPerDomain;
+    internal static bool InitializedDefaultDomain;
+    internal static bool UninitializerRegistered;
+    internal static bool NativeRuntimeStarted;
     // The number of domains that loaded the module.
-    internal static int lj;
-    internal static unsafe delegate*<void>* rm;
-    internal static unsafe delegate*<void>* rn;
-    internal static ulong rl;
-    internal static unsafe std._Fac_node* oz;
+    internal static int DomainCount;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
+    internal static unsafe delegate*<void>* __onexitend_m;
+    internal static ulong __exit_list_size;
+    internal static unsafe std._Fac_node* _Fac_head;
     internal static object DomainLock;
 
     /// <summary>
     /// Per-domain start-up may run only outside DllMain, where the loader lock is not held.
     /// </summary>
-    internal static bool ass()
+    internal static bool CanInitializeDomain()
     {
         return !IsInDllMain();
     }
@@ -34,34 +33,34 @@ internal partial class Module1
     /// <summary>
     /// The native start-up belongs to the default domain.
     /// </summary>
-    internal static bool ast()
+    internal static bool IsDefaultDomain()
     {
         return System.AppDomain.CurrentDomain.IsDefaultAppDomain();
     }
 
-    internal static void asw()
+    internal static void InitializeNative()
     {
         __native_startup_state = 2;
-        lr = true;
-        li = true;
+        NativeRuntimeStarted = true;
+        InitializedDefaultDomain = true;
     }
 
-    internal static unsafe void atk(CrtImplementationDetails.LanguageSupport* c)
+    internal static unsafe void InitializeDomain(CrtImplementationDetails.LanguageSupport* c)
     {
         if (NeedsInitialization())
         {
-            if (ast() && !li)
+            if (IsDefaultDomain() && !InitializedDefaultDomain)
             {
                 InitializeDefaultAppDomain(c);
             }
-            lf = true;
+            InitializedPerDomain = true;
         }
         InitializeUninitializer(c);
-        lh = true;
+        UninitializerRegistered = true;
         ExitHookArmed = 1;
     }
 
-    internal static unsafe void atn()
+    internal static unsafe void UninitializeNative()
     {
         UninitializeDefaultDomain(null);
     }
@@ -92,20 +91,20 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void _exit_callback()
     {
-        if (rm == null)
+        if (__onexitbegin_m == null)
         {
             return;
         }
-        delegate*<void>* begin = (delegate*<void>*)_decode_pointer(rm);
-        delegate*<void>* end = (delegate*<void>*)_decode_pointer(rn);
+        delegate*<void>* begin = (delegate*<void>*)_decode_pointer(__onexitbegin_m);
+        delegate*<void>* end = (delegate*<void>*)_decode_pointer(__onexitend_m);
         while (--end >= begin)
         {
             delegate*<void> pf = (delegate*<void>)_decode_pointer(*end);
             pf();
         }
         System.Runtime.InteropServices.Marshal.FreeHGlobal(new System.IntPtr(begin));
-        rm = null;
-        rn = null;
+        __onexitbegin_m = null;
+        __onexitend_m = null;
     }
 
     /// <summary>
@@ -133,7 +132,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe void auq(std._Fac_node* c)
+    internal static unsafe void DestroyFacNode(std._Fac_node* c)
     {
         if (c->facet != null)
         {
@@ -141,17 +140,17 @@ internal partial class Module1
         }
     }
 
-    internal static void aux(object value)
+    internal static void StoreDomainLock(object value)
     {
         DomainLock = value;
     }
 
-    internal static object auy()
+    internal static object GetDomainLock()
     {
         return DomainLock;
     }
 
-    internal static void auz()
+    internal static void ClearDomainLock()
     {
         DomainLock = null;
     }
@@ -160,7 +159,7 @@ internal partial class Module1
     /// Parses a decimal number, or a hexadecimal one when iHex is non-zero, with an optional 0x.
     /// Returns 0, or 32 when the text is empty, holds another character or does not fit.
     /// </summary>
-    internal static unsafe int avo(CConvert* c, sbyte* pString, uint* pResult, int iHex)
+    internal static unsafe int ParseUInt(CConvert* c, sbyte* pString, uint* pResult, int iHex)
     {
         string text = new string(pString).Trim();
         System.Globalization.NumberStyles style = System.Globalization.NumberStyles.None;
@@ -186,7 +185,7 @@ internal partial class Module1
     /// non-zero, starting at octet iFirst of pOctets. Returns the number of octets parsed, or -1
     /// when one is not a number below 256 or there are more than iMax.
     /// </summary>
-    internal static unsafe int avp(CConvert* c, sbyte* pText, byte* pOctets, int iMax, int iHex, int iFirst)
+    internal static unsafe int ParseOctets(CConvert* c, sbyte* pText, byte* pOctets, int iMax, int iHex, int iFirst)
     {
         string[] parts = new string(pText).Split(new char[] { ':', '-', '.', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length > iMax - iFirst)
@@ -210,7 +209,7 @@ internal partial class Module1
     /// Opens the file object on the named path: type 1 asks for a folder, any other type for a
     /// file. Returns 0 when it exists, or 2 when it does not.
     /// </summary>
-    internal static unsafe int aws(SynolorFile* c, ushort wFileType, sbyte* pcaName)
+    internal static unsafe int OpenPath(SynolorFile* c, ushort wFileType, sbyte* pcaName)
     {
         string path = new string(pcaName);
         bool found = wFileType == 1 ? System.IO.Directory.Exists(path) : System.IO.File.Exists(path);
@@ -220,13 +219,13 @@ internal partial class Module1
     /// <summary>
     /// Clears an unsigned SNMP value.
     /// </summary>
-    internal static unsafe void axy(SnmpUInt32* c)
+    internal static unsafe void DestroySnmpUInt32(SnmpUInt32* c)
     {
         c->value = 0;
         c->valid = false;
     }
 
-    internal static unsafe void baw(Vb* c)
+    internal static unsafe void DestroyVb(Vb* c)
     {
         VbDestroy(c);
     }

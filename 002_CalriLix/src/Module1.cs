@@ -104,7 +104,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// True when ass() holds and lf is false, or when ast() holds, li is false and
+    /// True when CanInitializeDomain() holds and InitializedPerDomain is false, or when IsDefaultDomain() holds, InitializedDefaultDomain is false and
     /// __native_startup_state is still 0. The &amp;&amp; binds tighter than ||, so the
     /// startup-state test applies only to the second branch.
     /// </summary>
@@ -112,8 +112,8 @@ internal partial class Module1
     internal static bool NeedsInitialization()
     {
         int c;
-        if ((ass() && !lf) ||
-            (ast() && !li &&
+        if ((CanInitializeDomain() && !InitializedPerDomain) ||
+            (IsDefaultDomain() && !InitializedDefaultDomain &&
             (__native_startup_state == 0)))
         {
             c = 1;
@@ -128,7 +128,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool NeedsUninitialization()
     {
-        return lh;
+        return UninitializerRegistered;
     }
 
     internal static void ResetExitHookArmed()
@@ -167,13 +167,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The message is set before asw runs, so a load failure inside asw reports the
+    /// The message is set before InitializeNative runs, so a load failure inside InitializeNative reports the
     /// default-appdomain text.
     /// </summary>
     internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* c)
     {
         SetHandleCellTarget((GcHandleCell*)c, new System.Text.StringBuilder("The C++ module failed to load while attempting to " + "initialize the default appdomain." + "\n").ToString());
-        asw();
+        InitializeNative();
         return;
     }
 
@@ -194,21 +194,21 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The order matters: _exit_callback runs first, and _cexit runs only when lr is set.
-    /// __native_startup_state is reset to 0 together with clearing lr, so the native exit path runs
-    /// at most once per set of lr.
+    /// The order matters: _exit_callback runs first, and _cexit runs only when NativeRuntimeStarted is set.
+    /// __native_startup_state is reset to 0 together with clearing NativeRuntimeStarted, so the native exit path runs
+    /// at most once per set of NativeRuntimeStarted.
     /// </summary>
     internal static unsafe int UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
-        lf = false;
-        if (lr)
+        InitializedPerDomain = false;
+        if (NativeRuntimeStarted)
         {
             _cexit();
             __native_startup_state = 0;
-            lr = false;
+            NativeRuntimeStarted = false;
         }
-        li = false;
+        InitializedDefaultDomain = false;
         return 0;
     }
 
@@ -230,14 +230,14 @@ internal partial class Module1
             if (System.Threading.Interlocked.Exchange(ref ExitInProgress, 1) == 0)
             {
                 bool c;
-                // The decrement is taken before _app_exit_callback runs. atn then runs only for
-                // the caller that brought lj to zero, even if the callback changes state.
-                c = System.Threading.Interlocked.Decrement(ref lj) == 0;
+                // The decrement is taken before _app_exit_callback runs. UninitializeNative then runs only for
+                // the caller that brought DomainCount to zero, even if the callback changes state.
+                c = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
 
                 _app_exit_callback();
                 if (c)
                 {
-                    atn();
+                    UninitializeNative();
                 }
             }
 #pragma warning restore 420
@@ -253,15 +253,15 @@ internal partial class Module1
         try
         {
             bool h;
-            // This pairs with the Interlocked.Increment in Initialize, and atn runs only on the
+            // This pairs with the Interlocked.Increment in Initialize, and UninitializeNative runs only on the
             // transition to zero.
-            h = System.Threading.Interlocked.Decrement(ref lj) == 0;
+            h = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
 
             UninitializeAppDomain();
 
             if (h != false)
             {
-                atn();
+                UninitializeNative();
             }
         }
         catch (System.Exception x2)
@@ -289,7 +289,7 @@ internal partial class Module1
             SetHandleCellTarget((GcHandleCell*)c, new System.Text.StringBuilder("The C++ module failed to load." + "\n").ToString());
 
             // do { } while (false) runs its body exactly once. It only scopes the increment and
-            // the atk call.
+            // the InitializeDomain call.
             do
             {
                 // The increment is placed in an empty-try finally block inside a constrained
@@ -301,25 +301,25 @@ internal partial class Module1
                 finally
                 {
                     {
-                        System.Threading.Interlocked.Increment(ref lj);
+                        System.Threading.Interlocked.Increment(ref DomainCount);
                         n = true;
                     }
                 }
-                // atk runs after the counter is taken. If it throws, n is already true and the
+                // InitializeDomain runs after the counter is taken. If it throws, n is already true and the
                 // catch blocks undo the count through Cleanup.
-                atk(c);
+                InitializeDomain(c);
             } while (false);
 
         }
         catch (System.Exception x) when (x is System.Exception)
         {
-            // Cleanup runs only if the increment happened, which keeps lj balanced.
+            // Cleanup runs only if the increment happened, which keeps DomainCount balanced.
             if (n)
             {
                 Cleanup(c, x);
             }
             // GetHandleCellTarget returns the message set most recently for this cell. That may be
-            // a later message set inside atk rather than the one set at the start of this method.
+            // a later message set inside InitializeDomain rather than the one set at the start of this method.
             ThrowModuleLoadException(GetHandleCellTarget((GcHandleCell*)c), x);
             return;
         }
@@ -426,7 +426,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Frees every node on the list headed by oz while holding the lock taken by LockitAcquire(0).
+    /// Frees every node on the list headed by _Fac_head while holding the lock taken by LockitAcquire(0).
     /// </summary>
     internal static unsafe void _Fac_tidy_m()
     {
@@ -451,13 +451,13 @@ internal partial class Module1
                 n = true;
             }
 
-            while (oz != null)
+            while (_Fac_head != null)
             {
                 // The next pointer is read from the first field of the node before DeleteFacNode
                 // frees it, so the list is never read through freed memory.
-                c = oz;
-                oz = *(std._Fac_node**)oz;
-                // Flag bit 1 asks DeleteFacNode to free the node's memory as well as run auq on
+                c = _Fac_head;
+                _Fac_head = *(std._Fac_node**)_Fac_head;
+                // Flag bit 1 asks DeleteFacNode to free the node's memory as well as run DestroyFacNode on
                 // it.
                 DeleteFacNode(c, 1U);
             }
@@ -480,7 +480,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* DeleteFacNode(std._Fac_node* c, uint e)
     {
-        auq(c);
+        DestroyFacNode(c);
         if ((e & 1U) != 0U)
         {
             delete(c);
@@ -515,9 +515,9 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void SetDomainLock(object value)
     {
-        // DomainHandle is cleared before aux runs, so GetDomainHandle returns null from then on.
+        // DomainHandle is cleared before StoreDomainLock runs, so GetDomainHandle returns null from then on.
         DomainHandle = null;
-        aux(value);
+        StoreDomainLock(value);
         return;
     }
 
@@ -526,7 +526,7 @@ internal partial class Module1
     internal static bool IsLockInitialized()
     {
         int c;
-        if (auy() == null)
+        if (GetDomainLock() == null)
         {
             c = 0;
         }
@@ -548,7 +548,7 @@ internal partial class Module1
         {
             object c = new object();
             DomainHandle = null;
-            aux(c);
+            StoreDomainLock(c);
             AtexitDepth = 0;
         }
 
@@ -563,12 +563,12 @@ internal partial class Module1
     internal static void ReleaseLockRef()
     {
 
-        // Must be balanced with AddLockRef. auz runs only when the count reaches exactly 0. An
-        // extra release makes the count negative and auz is not called.
+        // Must be balanced with AddLockRef. ClearDomainLock runs only when the count reaches exactly 0. An
+        // extra release makes the count negative and ClearDomainLock is not called.
         AtexitDepth--;
         if (AtexitDepth == 0)
         {
-            auz();
+            ClearDomainLock();
         }
         return;
     }
@@ -576,16 +576,16 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static void EnterLock()
     {
-        // Monitor.Enter is given whatever auy() returns. It throws ArgumentNullException if the
+        // Monitor.Enter is given whatever GetDomainLock() returns. It throws ArgumentNullException if the
         // lock was never initialized, so use TryEnterLock when that is possible.
-        System.Threading.Monitor.Enter(auy());
+        System.Threading.Monitor.Enter(GetDomainLock());
         return;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     internal static void ExitLock()
     {
-        System.Threading.Monitor.Exit(auy());
+        System.Threading.Monitor.Exit(GetDomainLock());
         return;
     }
 
@@ -626,11 +626,11 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static void RemoveLockRef()
     {
-        // Same counting rule as ReleaseLockRef: auz runs on the transition to 0 only.
+        // Same counting rule as ReleaseLockRef: ClearDomainLock runs on the transition to 0 only.
         AtexitDepth--;
         if (AtexitDepth == 0)
         {
-            auz();
+            ClearDomainLock();
         }
         return;
     }
@@ -656,14 +656,14 @@ internal partial class Module1
 
             // The begin pointer is stored in encoded form. Readers must call _decode_pointer
             // before using it as an address.
-            rm = (delegate*<void>*)_encode_pointer(e.ToPointer());
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(e.ToPointer());
 
             // The end pointer starts equal to the begin pointer, meaning the table starts with no
             // entries.
-            rn = rm;
+            __onexitend_m = __onexitbegin_m;
 
-            // rl records the capacity in slots and must match the 32 used in the allocation.
-            rl = (ulong)(32);
+            // __exit_list_size records the capacity in slots and must match the 32 used in the allocation.
+            __exit_list_size = (ulong)(32);
             c = 1;
         }
         return c;
@@ -677,7 +677,7 @@ internal partial class Module1
         {
             System.IntPtr c;
             c = System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * sizeof(delegate*<void>));
-            // The pointer is stored encoded, like rm above. Begin and end must both be decoded
+            // The pointer is stored encoded, like __onexitbegin_m above. Begin and end must both be decoded
             // before use.
             __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(c.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
@@ -726,12 +726,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns avo's status unchanged. The meaning of pResult and iHex is defined by avo.
+    /// Returns ParseUInt's status unchanged. The meaning of pResult and iHex is defined by ParseUInt.
     /// </summary>
     internal static unsafe int StringToUInt(CConvert* c, sbyte* pString, uint* pResult, int iHex)
     {
         int e;
-        e = avo(c, pString, pResult, iHex);
+        e = ParseUInt(c, pString, pResult, iHex);
         return e;
     }
 
@@ -752,14 +752,14 @@ internal partial class Module1
 
     /// <summary>
     /// Parses exactly six octets from pMAC into pOctets, so pOctets must hold at least 6 bytes. Any
-    /// other count from avp becomes error 32, and exactly 6 becomes 0.
+    /// other count from ParseOctets becomes error 32, and exactly 6 becomes 0.
     /// </summary>
     internal static unsafe int ParseMac(CConvert* c, sbyte* pMAC, byte* pOctets)
     {
         int e;
         int h;
         e = 0;
-        e = avp(c, pMAC, pOctets, 6, 1, 0);
+        e = ParseOctets(c, pMAC, pOctets, 6, 1, 0);
         if (e != 6)
         {
             e = 32;
@@ -784,13 +784,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The file object itself is passed to aws as the name argument, so the object must begin with
+    /// The file object itself is passed to OpenPath as the name argument, so the object must begin with
     /// its NUL-terminated path.
     /// </summary>
     internal static unsafe int OpenByType(SynolorFile* c, ushort wFileType)
     {
         int e;
-        e = aws(c, wFileType, (sbyte*)c);
+        e = OpenPath(c, wFileType, (sbyte*)c);
         return e;
     }
 
@@ -903,7 +903,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyCounter32(Counter32* c)
     {
-        axy((SnmpUInt32*)c);
+        DestroySnmpUInt32((SnmpUInt32*)c);
         return;
     }
 
@@ -1007,7 +1007,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteVb(Vb* c, uint e)
     {
-        baw(c);
+        DestroyVb(c);
         if ((e & 1U) != 0U)
         {
             delete(c);
