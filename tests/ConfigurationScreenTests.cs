@@ -20,7 +20,7 @@ namespace CalriLix.Tests
         }
 
         // The transmitter screen: it reads the transmitter, its validator stores the changes, its
-        // flush writes them (bundle, then bdl), and a fresh table reads the same choice back.
+        // flush writes them (bundle, then WriteTxChannels), and a fresh table reads the same choice back.
         [Fact]
         public void TransmitterSettingsReachTheDevice()
         {
@@ -33,7 +33,7 @@ namespace CalriLix.Tests
                 int rate = (int)Read(s, 13, 0, 0);
                 for (uint id = 3; id <= 5; id++)
                     Read(s, id, 1, 0);
-                for (uint y = 0; y < Module1.bdg(s, 1); y++)
+                for (uint y = 0; y < Module1.GetTxChannelsPerBundle(s, 1); y++)
                 {
                     Read(s, 0, 1, y);
                     Read(s, 1, 1, y);
@@ -42,7 +42,7 @@ namespace CalriLix.Tests
                 Module1.SetValue(s, 0, 512, 1, 7);
                 Module1.SetValue(s, 1, Module1.SubFormatValue(null, rate, Module1.SubFormatWord(19)), 1, 7);
                 Assert.Equal(0, Module1.WriteValue(s, 2, 0, 1, 0));
-                Assert.Equal(0, Module1.bdl(s, 1, 0));
+                Assert.Equal(0, Module1.WriteTxChannels(s, 1, 0));
 
                 t = Open("127.0.0.20");
                 Assert.Equal(4321, Read(t, 2, 1, 0));
@@ -78,7 +78,7 @@ namespace CalriLix.Tests
                 uint count = Module1.GetTxCount(t);
                 Assert.Equal(4u, count);
                 for (uint x = 0; x < count; x++)
-                    for (uint y = 0; y < Module1.bdg(t, x); y++)
+                    for (uint y = 0; y < Module1.GetTxChannelsPerBundle(t, x); y++)
                         Assert.Equal(x == 2 && y == 3 ? 5 : 0, Module1.SubFormatChoice(null, 1281, (int)Read(t, 1, x, y), 18));
             }
             finally

@@ -80,7 +80,7 @@ namespace CalriLix.Tests
             using (DeviceStandIn a = new DeviceStandIn("127.0.0.30"))
             {
                 a.Start();
-                Assert.Equal(0, WriteReports(r => Module1.axs((CG_Report*)r), a.Address, "127.0.0.39"));
+                Assert.Equal(0, WriteReports(r => Module1.StopReport((CG_Report*)r), a.Address, "127.0.0.39"));
                 Assert.Equal(new[] { "127.0.0.30: System settings written", "127.0.0.30: report stopped" }, posted);
                 string text = ReportOf(a);
                 Assert.Contains("[System settings]", text);

@@ -101,7 +101,7 @@ namespace CalriLix.Tests
                 uint value = 5;
                 fixed (byte* o = Text(oid), w = Text(community))
                 {
-                    Module1.bbs(h, (sbyte*)w);
+                    Module1.SetHandleWriteCommunity(h, (sbyte*)w);
                     Assert.Equal(error, Module1.SetValue(h, (sbyte*)o, syntax, (sbyte*)&value));
                 }
             }
@@ -139,7 +139,7 @@ namespace CalriLix.Tests
             try
             {
                 uint value = 0;
-                Module1.bbp(h, 100);
+                Module1.SetHandleTimeout(h, 100);
                 Module1.SetHandleRetries(h, 3);
                 Stopwatch waited = Stopwatch.StartNew();
                 fixed (byte* o = Text(P + ".2.1.0"))

@@ -37,7 +37,7 @@ internal partial class Module1
     /// <summary>
     /// Frees the value cache; DestroySnmp has already deleted the handle.
     /// </summary>
-    internal static unsafe void beq(CCobraSNMP* c)
+    internal static unsafe void DestroyValueTable(CCobraSNMP* c)
     {
         if (c->table != System.IntPtr.Zero)
         {
@@ -217,7 +217,7 @@ internal partial class Module1
     /// <summary>
     /// A transmitter's channels per bundle (0 when it cannot be read).
     /// </summary>
-    internal static unsafe uint bdg(CCobraSNMP* c, uint ix)
+    internal static unsafe uint GetTxChannelsPerBundle(CCobraSNMP* c, uint ix)
     {
         long v = 0;
         GetValue(c, 6, 0, ix, 0, &v);
@@ -227,7 +227,7 @@ internal partial class Module1
     /// <summary>
     /// A receiver's channels per bundle (0 when it cannot be read).
     /// </summary>
-    internal static unsafe uint bdh(CCobraSNMP* c, uint ix)
+    internal static unsafe uint GetRxChannelsPerBundle(CCobraSNMP* c, uint ix)
     {
         long v = 0;
         GetValue(c, 11, 0, ix, 0, &v);
@@ -238,10 +238,10 @@ internal partial class Module1
     /// Writes a transmitter's stored sub count, unicast mode and maximum, and each channel's sub
     /// map and sub format, in one request. Flag as on the class.
     /// </summary>
-    internal static unsafe int bdl(CCobraSNMP* c, uint ix, int flag)
+    internal static unsafe int WriteTxChannels(CCobraSNMP* c, uint ix, int flag)
     {
         System.Collections.Generic.List<(uint, uint, uint)> keys = new System.Collections.Generic.List<(uint, uint, uint)> { (3, ix, 0), (4, ix, 0), (5, ix, 0) };
-        uint r = bdg(c, ix);
+        uint r = GetTxChannelsPerBundle(c, ix);
         for (uint i = 0; i < r; i++)
         {
             keys.Add((0, ix, i));
@@ -254,10 +254,10 @@ internal partial class Module1
     /// Writes each stored sub map of a receiver in one request (its sub formats are read-only).
     /// Flag as on the class.
     /// </summary>
-    internal static unsafe int bdm(CCobraSNMP* c, uint ix, int flag)
+    internal static unsafe int WriteRxChannels(CCobraSNMP* c, uint ix, int flag)
     {
         System.Collections.Generic.List<(uint, uint, uint)> keys = new System.Collections.Generic.List<(uint, uint, uint)>();
-        uint r = bdh(c, ix);
+        uint r = GetRxChannelsPerBundle(c, ix);
         for (uint i = 0; i < r; i++)
         {
             keys.Add((8, ix, i));
@@ -303,7 +303,7 @@ internal partial class Module1
                 return NoStoredValue;
             }
         }
-        // bcb writes each answer through the pointer queued with it: numbers and an IpAddress's
+        // SendHandleGet writes each answer through the pointer queued with it: numbers and an IpAddress's
         // four octets through a uint*, an OCTET STRING's bytes into a buffer of OctetsSize.
         byte* block = (byte*)@new((ulong)(keys.Count * OctetsSize));
         int e = 0;
@@ -339,7 +339,7 @@ internal partial class Module1
         if (e == 0)
         {
             t.Pace(c->delay);
-            e = write ? bce(s) : bcb(s);
+            e = write ? SendHandleSet(s) : SendHandleGet(s);
             t.Sent();
         }
         for (int k = 0; k < keys.Count && e == 0; k++)

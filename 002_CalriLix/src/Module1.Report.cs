@@ -37,7 +37,7 @@ internal partial class Module1
     /// <summary>
     /// Stops a running report after its current step.
     /// </summary>
-    internal static unsafe void axs(CG_Report* c)
+    internal static unsafe void StopReport(CG_Report* c)
     {
         c->stop = 1;
     }
@@ -100,7 +100,7 @@ internal partial class Module1
                 e = WriteReportRow(c, w, ReportIds[iStep], ix, 0u, "  ");
                 continue;
             }
-            uint channels = iStep == 3 ? bdg(c->snmp, ix) : bdh(c->snmp, ix);
+            uint channels = iStep == 3 ? GetTxChannelsPerBundle(c->snmp, ix) : GetRxChannelsPerBundle(c->snmp, ix);
             for (iy = 0u; iy < channels && e == 0; iy++)
             {
                 w.WriteLine("  Channel " + (iy + 1u));
@@ -112,7 +112,7 @@ internal partial class Module1
 
     /// <summary>
     /// Writes the report of the device at ip into the file at path, in six steps, calling status
-    /// after each. A stop (axs) ends it after the current step. Returns 0 when all is written, -1
+    /// after each. A stop (StopReport) ends it after the current step. Returns 0 when all is written, -1
     /// when stopped, or the error that ended it (a file that cannot be written is 5).
     /// </summary>
     internal static unsafe int WriteReport(CG_Report* c, string ip, string path, System.Action<string> status)

@@ -1,8 +1,8 @@
 /// <summary>
 /// The SnmpHandle requests, on the managed SNMP client that stands in for the SNMP library.
-/// bci, bbv and bcf queue one variable; bce sends the queued writes as one set and bcb the queued
+/// SetHandleSyntax, SetHandleOid and QueueHandleValue queue one variable; SendHandleSet sends the queued writes as one set and SendHandleGet the queued
 /// reads as one get, and either send empties the queue. Each returns 0, -1 for a request that
-/// cannot be made (unknown syntax or operation, OID not dotted numbers, bcf without an OID, a
+/// cannot be made (unknown syntax or operation, OID not dotted numbers, QueueHandleValue without an OID, a
 /// value that does not fit), the device's error status (1 to 18; 2 also when the device has no
 /// value at a read OID), or -5 when nothing answered after the retries.
 /// </summary>
@@ -49,7 +49,7 @@ internal partial class Module1
     /// <summary>
     /// The syntax of the next variable: 2, 4, 64, 65, 66, 67 or 70.
     /// </summary>
-    internal static unsafe int bci(SnmpHandle* c, int iType)
+    internal static unsafe int SetHandleSyntax(SnmpHandle* c, int iType)
     {
         if (iType != 2 && iType != 4 && (iType < 64 || iType > 67) && iType != 70)
         {
@@ -62,7 +62,7 @@ internal partial class Module1
     /// <summary>
     /// The OID of the next variable, as dotted numbers ("1.3.6.1.2.1.1.5.0").
     /// </summary>
-    internal static unsafe int bbv(SnmpHandle* c, sbyte* pcaOid)
+    internal static unsafe int SetHandleOid(SnmpHandle* c, sbyte* pcaOid)
     {
         string e = new string(pcaOid);
         string[] h = e.Split('.');
@@ -75,8 +75,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Queues the variable bci and bbv named. How pValue is read:
-    /// 129 (GetValue, AddGetValue) keeps pValue for bcb, which writes the answer by the syntax
+    /// Queues the variable SetHandleSyntax and SetHandleOid named. How pValue is read:
+    /// 129 (GetValue, AddGetValue) keeps pValue for SendHandleGet, which writes the answer by the syntax
     /// the device gave. iSize 0: pValue is a uint*: numbers (INTEGER as its bits, Counter64 its
     /// low 32 bits), IpAddress its 4 bytes in network order (first octet at pValue); an OCTET
     /// STRING answer gives -1. iSize > 0: pValue is a buffer of iSize bytes that gets text, cut to
@@ -88,7 +88,7 @@ internal partial class Module1
     /// 2 (AddIntegerValue) the uint* in decimal text. IpAddress: 130 dotted text ("255.255.255.0");
     /// 1 and 2 the 4 bytes at pValue (a uint in network order).
     /// </summary>
-    internal static unsafe int bcf(SnmpHandle* c, void* pValue, int iOperation, int iSize)
+    internal static unsafe int QueueHandleValue(SnmpHandle* c, void* pValue, int iOperation, int iSize)
     {
         SnmpSession e = GetSnmpSession(c);
         object h = null;
@@ -153,7 +153,7 @@ internal partial class Module1
     /// <summary>
     /// Sends the queued writes as one set request.
     /// </summary>
-    internal static unsafe int bce(SnmpHandle* c)
+    internal static unsafe int SendHandleSet(SnmpHandle* c)
     {
         SnmpQueued[] e = TakeSnmpQueue(c, false);
         return GetSnmpSession(c).client.Set(System.Array.ConvertAll(e, q => q.variable));
@@ -161,9 +161,9 @@ internal partial class Module1
 
     /// <summary>
     /// Sends the queued reads as one get request and writes each answer through its pointer (see
-    /// bcf). On an error status nothing is written.
+    /// QueueHandleValue). On an error status nothing is written.
     /// </summary>
-    internal static unsafe int bcb(SnmpHandle* c)
+    internal static unsafe int SendHandleGet(SnmpHandle* c)
     {
         SnmpQueued[] e = TakeSnmpQueue(c, true);
         int h = GetSnmpSession(c).client.Get(System.Array.ConvertAll(e, q => q.variable));
@@ -227,7 +227,7 @@ internal partial class Module1
     /// <summary>
     /// Frees the session; the handle's memory stays the caller's.
     /// </summary>
-    internal static unsafe void bbn(SnmpHandle* c)
+    internal static unsafe void DestroySnmpHandle(SnmpHandle* c)
     {
         if (c->session != System.IntPtr.Zero)
         {
@@ -239,17 +239,17 @@ internal partial class Module1
     /// <summary>
     /// The time in milliseconds each try waits for its answer.
     /// </summary>
-    internal static unsafe void bbp(SnmpHandle* c, uint iTimeout)
+    internal static unsafe void SetHandleTimeout(SnmpHandle* c, uint iTimeout)
     {
         c->timeout = iTimeout;
     }
 
-    internal static unsafe void bbr(SnmpHandle* c, sbyte* pcaCommunity)
+    internal static unsafe void SetHandleReadCommunity(SnmpHandle* c, sbyte* pcaCommunity)
     {
         GetSnmpSession(c).client.ReadCommunity = new string(pcaCommunity);
     }
 
-    internal static unsafe void bbs(SnmpHandle* c, sbyte* pcaCommunity)
+    internal static unsafe void SetHandleWriteCommunity(SnmpHandle* c, sbyte* pcaCommunity)
     {
         GetSnmpSession(c).client.WriteCommunity = new string(pcaCommunity);
     }

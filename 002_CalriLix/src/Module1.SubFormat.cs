@@ -122,7 +122,7 @@ internal partial class Module1
         BeginBulkRead(pSNMP);
         for (uint x = 0; x < GetTxCount(pSNMP); x++)
         {
-            for (uint y = 0; y < bdg(pSNMP, x); y++)
+            for (uint y = 0; y < GetTxChannelsPerBundle(pSNMP, x); y++)
             {
                 AddBulkValue(pSNMP, 1, 1, x, y);
             }
@@ -130,7 +130,7 @@ internal partial class Module1
         e = EndBulkRead(pSNMP);
         for (uint x = 0; e == 0 && x < GetTxCount(pSNMP); x++)
         {
-            for (uint y = 0; y < bdg(pSNMP, x); y++)
+            for (uint y = 0; y < GetTxChannelsPerBundle(pSNMP, x); y++)
             {
                 GetValue(pSNMP, 1, 0, x, y, &value);
                 SetValue(pSNMP, 1, SubFormatValue(c, iModeRate, (int)value), x, y);
@@ -344,7 +344,7 @@ internal partial class Module1
             if (syntax == 4 && text.Split(':').Length == 6 && ParseMac(null, (sbyte*)t, octets) == 0)
             {
                 e = AddValue(c, (sbyte*)p, syntax, (sbyte*)octets, 6);
-                return e != 0 ? e : bce(c);
+                return e != 0 ? e : SendHandleSet(c);
             }
             if (syntax == 4 || syntax == 64)
             {

@@ -1033,65 +1033,65 @@ internal partial class Module1
     {
         int e;
         int h;
-        // bci must run before bbv and bcf, because each of these steps acts on the same handle
+        // SetHandleSyntax must run before SetHandleOid and QueueHandleValue, because each of these steps acts on the same handle
         // state.
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
-        // This value is passed to bcf here and in AddSetValue for the set path. Get paths pass
+        // This value is passed to QueueHandleValue here and in AddSetValue for the set path. Get paths pass
         // 129, AddValue passes 1 and the integer adders pass 2, so keep each value with its
         // matching operation.
         h = 130;
         // Size 0 is passed here. Only the get and Add overloads with buffers pass a real iSize.
-        e = bcf(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
         if (e != 0)
         {
             return e;
         }
 
-        // bce sends the prepared request. The Add* variants stop before this step so that several
+        // SendHandleSet sends the prepared request. The Add* variants stop before this step so that several
         // values can be queued.
-        e = bce(c);
+        e = SendHandleSet(c);
         return e;
     }
 
     /// <summary>
-    /// Same steps as SetValue, but with 129 and iSize, and the request is finished by bcb. pcaValue
+    /// Same steps as SetValue, but with 129 and iSize, and the request is finished by SendHandleGet. pcaValue
     /// must have room for iSize bytes.
     /// </summary>
     internal static unsafe int GetValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue, int iSize)
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 129;
-        e = bcf(c, (void*)pcaValue, h, iSize);
+        e = QueueHandleValue(c, (void*)pcaValue, h, iSize);
         if (e != 0)
         {
             return e;
         }
 
-        e = bcb(c);
+        e = SendHandleGet(c);
         return e;
     }
 
@@ -1102,26 +1102,26 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 129;
-        e = bcf(c, (void*)piValue, h, 0);
+        e = QueueHandleValue(c, (void*)piValue, h, 0);
         if (e != 0)
         {
             return e;
         }
 
-        e = bcb(c);
+        e = SendHandleGet(c);
         return e;
     }
 
@@ -1133,20 +1133,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 129;
-        e = bcf(c, (void*)pcaValue, h, iSize);
+        e = QueueHandleValue(c, (void*)pcaValue, h, iSize);
         return e;
     }
 
@@ -1154,20 +1154,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 129;
-        e = bcf(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, (void*)iValue, h, 0);
         return e;
     }
 
@@ -1177,39 +1177,39 @@ internal partial class Module1
     internal static unsafe int AddValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue, int iSize)
     {
         int e;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         // The integer overload below passes size 0 with the same operation value 1.
-        e = bcf(c, (void*)pcaValue, 1, iSize);
+        e = QueueHandleValue(c, (void*)pcaValue, 1, iSize);
         return e;
     }
 
     internal static unsafe int AddValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* iValue)
     {
         int e;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
-        e = bcf(c, (void*)iValue, 1, 0);
+        e = QueueHandleValue(c, (void*)iValue, 1, 0);
         return e;
     }
 
@@ -1217,20 +1217,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 130;
-        e = bcf(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
         return e;
     }
 
@@ -1238,20 +1238,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 130;
-        e = bcf(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, (void*)iValue, h, 0);
         return e;
     }
 
@@ -1262,20 +1262,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 2;
-        e = bcf(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
         return e;
     }
 
@@ -1283,20 +1283,20 @@ internal partial class Module1
     {
         int e;
         int h;
-        e = bci(c, iType);
+        e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
         }
 
-        e = bbv(c, pcaOid);
+        e = SetHandleOid(c, pcaOid);
         if (e != 0)
         {
             return e;
         }
 
         h = 2;
-        e = bcf(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, (void*)iValue, h, 0);
         return e;
     }
 
@@ -1386,7 +1386,7 @@ internal partial class Module1
         // number of passes.
         for (e = 0; e < GetTxCount(pSNMP); e++)
         {
-            uint r = bdg(pSNMP, e);
+            uint r = GetTxChannelsPerBundle(pSNMP, e);
             for (h = 0; h < r; h++)
             {
                 i = WriteValue(pSNMP, 1, 0, e, h);
@@ -1401,7 +1401,7 @@ internal partial class Module1
 
     /// <summary>
     /// The first pointer-sized field of the object is the owned SnmpHandle. It is deleted together
-    /// with its memory before beq tears down the rest of the object.
+    /// with its memory before DestroyValueTable tears down the rest of the object.
     /// </summary>
     internal static unsafe void DestroySnmp(CCobraSNMP* c)
     {
@@ -1411,14 +1411,14 @@ internal partial class Module1
         {
             DeleteSnmpHandle(e, 1U);
         }
-        beq(c);
+        DestroyValueTable(c);
         return;
     }
 
     internal static unsafe void* DeleteSnmpHandle(SnmpHandle* c, uint e)
     {
         void* h;
-        bbn(c);
+        DestroySnmpHandle(c);
         if ((e & 1U) != 0U)
         {
             delete(c);
@@ -1436,7 +1436,7 @@ internal partial class Module1
         if (*((SnmpHandle**)c) != null)
         {
             // A negative iTimeout becomes a large unsigned value through this cast.
-            bbp(*((SnmpHandle**)c), (uint)iTimeout);
+            SetHandleTimeout(*((SnmpHandle**)c), (uint)iTimeout);
         }
         return;
     }
@@ -1456,7 +1456,7 @@ internal partial class Module1
     {
         if (*((SnmpHandle**)c) != null)
         {
-            bbr(*((SnmpHandle**)c), pcaCommunity);
+            SetHandleReadCommunity(*((SnmpHandle**)c), pcaCommunity);
         }
         return;
     }
@@ -1465,7 +1465,7 @@ internal partial class Module1
     {
         if (*((SnmpHandle**)c) != null)
         {
-            bbs(*((SnmpHandle**)c), pcaCommunity);
+            SetHandleWriteCommunity(*((SnmpHandle**)c), pcaCommunity);
         }
         return;
     }

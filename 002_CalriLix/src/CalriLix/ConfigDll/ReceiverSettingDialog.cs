@@ -127,7 +127,7 @@ namespace CalriLix.ConfigDll
         {
             window.Title = String.Format("Receiver {0} Configuration", rxIndex + 1);
 
-            mpri_uiChPerBundle = Module1.bdh(snmp, (uint)this.rxIndex);
+            mpri_uiChPerBundle = Module1.GetRxChannelsPerBundle(snmp, (uint)this.rxIndex);
 
             if (this.mpri_UpdateScreen() != 0) 
             {
@@ -222,7 +222,7 @@ namespace CalriLix.ConfigDll
                 error = Module1.WriteValue(snmp, 10, 0, (uint) this.rxIndex, 0);
                 if (error == 0)
                 {
-                    error = Module1.bdm(snmp, (uint) this.rxIndex, 0);
+                    error = Module1.WriteRxChannels(snmp, (uint) this.rxIndex, 0);
                 }
                 if (error != 0)
                 {

@@ -167,7 +167,7 @@ namespace CalriLix.ConfigDll
             // Wait until files are written
             if (report != null && active == true)
             {
-                Module1.axs(report);
+                Module1.StopReport(report);
             }
             else
             {

@@ -163,7 +163,7 @@ namespace CalriLix.ConfigDll
         {
             this.window.Title = String.Format("Transmitter {0} Configuration", txIndex + 1);
 
-            mpri_uiChPerBundle = Module1.bdg(snmp, (uint)this.txIndex);
+            mpri_uiChPerBundle = Module1.GetTxChannelsPerBundle(snmp, (uint)this.txIndex);
 
             if (this.mpri_UpdateScreen() != 0)
             {
@@ -217,7 +217,7 @@ namespace CalriLix.ConfigDll
                 error = Module1.WriteValue(snmp, 2, 0, (uint)this.txIndex, 0);
                 if (error == 0)
                 {
-                    error = Module1.bdl(snmp, (uint)this.txIndex, 0);
+                    error = Module1.WriteTxChannels(snmp, (uint)this.txIndex, 0);
                 }
                 if (error != 0)
                 {
