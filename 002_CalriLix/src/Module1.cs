@@ -3,16 +3,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsInDllMain()
     {
-        int c;
-        if (__native_dllmain_reason == unchecked((uint)-1))
-        {
-            c = 0;
-        }
-        else
-        {
-            c = 1;
-        }
-        return c != 0;
+        return __native_dllmain_reason != unchecked((uint)-1);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -30,16 +21,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsInVcclrit()
     {
-        int c;
-        if (__native_vcclrit_reason == unchecked((uint)-1))
-        {
-            c = 0;
-        }
-        else
-        {
-            c = 1;
-        }
-        return c != 0;
+        return __native_vcclrit_reason != unchecked((uint)-1);
     }
 
     /// <summary>
@@ -50,48 +32,20 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsSafeForManagedCode()
     {
-        int e;
         // unchecked((uint)-1), that is 0xFFFFFFFF, is the "no reason recorded" marker tested
         // throughout this class.
         if (__native_dllmain_reason == unchecked((uint)-1))
         {
-            e = 0;
-        }
-        else
-        {
-            e = 1;
-        }
-        if (e == 0)
-        {
             return true;
         }
-        int h;
-        if (__native_vcclrit_reason == unchecked((uint)-1))
-        {
-            h = 0;
-        }
-        else
-        {
-            h = 1;
-        }
-        if (h != 0)
+        if (__native_vcclrit_reason != unchecked((uint)-1))
         {
             return true;
         }
 
-        int c;
         // Reached only while a DllMain reason is set and no vcclrit reason is set. During attach
         // or detach this returns false.
-        if (__native_dllmain_reason != 1U && __native_dllmain_reason != 0U)
-        {
-            c = 1;
-        }
-        else
-        {
-            c = 0;
-        }
-
-        return c != 0;
+        return __native_dllmain_reason != 1U && __native_dllmain_reason != 0U;
     }
 
     /// <summary>
@@ -111,18 +65,9 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        int c;
-        if ((CanInitializeDomain() && !InitializedPerDomain) ||
+        return (CanInitializeDomain() && !InitializedPerDomain) ||
             (IsDefaultDomain() && !InitializedDefaultDomain &&
-            (__native_startup_state == 0)))
-        {
-            c = 1;
-        }
-        else
-        {
-            c = 0;
-        }
-        return c != 0;
+            (__native_startup_state == 0));
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -229,10 +174,9 @@ internal partial class Module1
             // Repeated or concurrent unload events after that do nothing.
             if (System.Threading.Interlocked.Exchange(ref ExitInProgress, 1) == 0)
             {
-                bool c;
                 // The decrement is taken before _app_exit_callback runs. UninitializeNative then runs only for
                 // the caller that brought DomainCount to zero, even if the callback changes state.
-                c = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
+                bool c = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
 
                 _app_exit_callback();
                 if (c)
@@ -252,14 +196,13 @@ internal partial class Module1
     {
         try
         {
-            bool h;
             // This pairs with the Interlocked.Increment in Initialize, and UninitializeNative runs only on the
             // transition to zero.
-            h = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
+            bool h = System.Threading.Interlocked.Decrement(ref DomainCount) == 0;
 
             UninitializeAppDomain();
 
-            if (h != false)
+            if (h)
             {
                 UninitializeNative();
             }
@@ -525,16 +468,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsLockInitialized()
     {
-        int c;
-        if (GetDomainLock() == null)
-        {
-            c = 0;
-        }
-        else
-        {
-            c = 1;
-        }
-        return c != 0;
+        return GetDomainLock() != null;
     }
 
     /// <summary>
@@ -544,7 +478,7 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void AddLockRef()
     {
-        if (IsLockInitialized() == false)
+        if (!IsLockInitialized())
         {
             object c = new object();
             DomainHandle = null;
@@ -594,7 +528,7 @@ internal partial class Module1
     internal static bool TryEnterLock()
     {
         bool c = false;
-        if (IsLockInitialized() != false)
+        if (IsLockInitialized())
         {
             EnterLock();
             c = true;
@@ -607,7 +541,7 @@ internal partial class Module1
     internal static bool TryExitLock()
     {
         bool c = false;
-        if (IsLockInitialized() != false)
+        if (IsLockInitialized())
         {
             ExitLock();
             c = true;
@@ -642,17 +576,13 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe int _initatexit_m()
     {
-        bool h;
-        int c;
-        h = true;
-        c = 0;
-        if (InitializeLock() == h)
+        int c = 0;
+        if (InitializeLock())
         {
-            System.IntPtr e;
             // This allocates space for 32 function pointers, which is 256 bytes on a 64-bit
             // process. AllocHGlobal throws OutOfMemoryException on failure instead of returning
             // null.
-            e = System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * sizeof(delegate*<void>));
+            System.IntPtr e = System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * sizeof(delegate*<void>));
 
             // The begin pointer is stored in encoded form. Readers must call _decode_pointer
             // before using it as an address.
@@ -663,7 +593,7 @@ internal partial class Module1
             __onexitend_m = __onexitbegin_m;
 
             // __exit_list_size records the capacity in slots and must match the 32 used in the allocation.
-            __exit_list_size = (ulong)(32);
+            __exit_list_size = 32;
             c = 1;
         }
         return c;
@@ -672,16 +602,14 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe int _initatexit_app_domain()
     {
-        bool e = true;
-        if (InitializeLock() == e)
+        if (InitializeLock())
         {
-            System.IntPtr c;
-            c = System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * sizeof(delegate*<void>));
+            System.IntPtr c = System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * sizeof(delegate*<void>));
             // The pointer is stored encoded, like __onexitbegin_m above. Begin and end must both be decoded
             // before use.
             __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(c.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
-            __exit_list_size_app_domain = (ulong)(32);
+            __exit_list_size_app_domain = 32;
         }
         return 1;
     }
@@ -699,21 +627,16 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe delegate*<void*> ResolveMethod(delegate*<void*> methodToken)
     {
-        System.IntPtr c;
-        System.ModuleHandle e;
-        System.RuntimeMethodHandle h;
-        e = GetModuleHandle();
+        System.ModuleHandle e = GetModuleHandle();
         // ResolveMethodHandle throws if the token does not name a method in this module.
-        h = e.ResolveMethodHandle((int)methodToken);
-        c = (h.GetFunctionPointer());
+        System.RuntimeMethodHandle h = e.ResolveMethodHandle((int)methodToken);
+        System.IntPtr c = h.GetFunctionPointer();
         return (delegate*<void*>)c.ToPointer();
     }
 
     internal static unsafe sbyte* strchr(sbyte* _Str, int _Ch)
     {
-        sbyte* c;
-        c = NativeStrchr(_Str, _Ch);
-        return c;
+        return NativeStrchr(_Str, _Ch);
     }
 
     internal static unsafe CConvert* ConstructConvert(CConvert* c)
@@ -730,9 +653,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int StringToUInt(CConvert* c, sbyte* pString, uint* pResult, int iHex)
     {
-        int e;
-        e = ParseUInt(c, pString, pResult, iHex);
-        return e;
+        return ParseUInt(c, pString, pResult, iHex);
     }
 
     /// <summary>
@@ -741,13 +662,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe sbyte ToUpper(CConvert* e, sbyte c)
     {
-        sbyte h;
         if (c >= 'a' && c <= 'z')
         {
-            c = (sbyte)((uint)c - 32);
+            c = (sbyte)(c - 32);
         }
-        h = c;
-        return h;
+        return c;
     }
 
     /// <summary>
@@ -756,10 +675,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int ParseMac(CConvert* c, sbyte* pMAC, byte* pOctets)
     {
-        int e;
-        int h;
-        e = 0;
-        e = ParseOctets(c, pMAC, pOctets, 6, 1, 0);
+        int e = ParseOctets(c, pMAC, pOctets, 6, 1, 0);
         if (e != 6)
         {
             e = 32;
@@ -768,15 +684,12 @@ internal partial class Module1
         {
             e = 0;
         }
-        h = e;
-        return h;
+        return e;
     }
 
     internal static unsafe int CreateDirectory(sbyte* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes)
     {
-        int c;
-        c = CreateDirectoryA(lpPathName, lpSecurityAttributes);
-        return c;
+        return CreateDirectoryA(lpPathName, lpSecurityAttributes);
     }
 
     internal static unsafe void DestroyFile(SynolorFile* c)
@@ -789,9 +702,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int OpenByType(SynolorFile* c, ushort wFileType)
     {
-        int e;
-        e = OpenPath(c, wFileType, (sbyte*)c);
-        return e;
+        return OpenPath(c, wFileType, (sbyte*)c);
     }
 
     /// <summary>
@@ -801,18 +712,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int CreateFolder(SynolorFile* c)
     {
-        int e;
-        int h;
-        e = 0;
         // A null security-attributes pointer means the new directory gets the default security
         // descriptor.
-        e = CreateDirectory((sbyte*)c, null);
+        int e = CreateDirectory((sbyte*)c, null);
         if (e == 0)
         {
             e = 38150;
         }
-        h = e;
-        return h;
+        return e;
     }
 
     /// <summary>
@@ -820,29 +727,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int ReadStub(SynolorFile* c)
     {
-        int e;
-        int h;
-        h = -1;
-        e = h;
-        return e;
+        return -1;
     }
 
     internal static unsafe int WriteStub(SynolorFile* c)
     {
-        int e;
-        int h;
-        h = -1;
-        e = h;
-        return e;
+        return -1;
     }
 
     internal static unsafe int GetSizeStub(SynolorFile* c, uint* pdwFilesize)
     {
-        int e;
-        int h;
-        h = -1;
-        e = h;
-        return e;
+        return -1;
     }
 
     internal static unsafe void* DeleteFileObject(SynolorFile* c, uint e)
@@ -871,9 +766,7 @@ internal partial class Module1
 
     internal static unsafe SnmpSyntax* AssignSyntax(SnmpSyntax* c, SnmpSyntax* e)
     {
-        SnmpSyntax* h;
-        h = c;
-        return h;
+        return c;
     }
 
     /// <summary>
@@ -882,23 +775,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint GetUInt32Syntax(SnmpUInt32* c)
     {
-        uint e;
-        e = 66;
-        return e;
+        return 66;
     }
 
     internal static unsafe uint GetTimeTicksSyntax(TimeTicks* c)
     {
-        uint e;
-        e = 67;
-        return e;
+        return 67;
     }
 
     internal static unsafe uint GetCounter32Syntax(Counter32* c)
     {
-        uint e;
-        e = 65;
-        return e;
+        return 65;
     }
 
     internal static unsafe void DestroyCounter32(Counter32* c)
@@ -909,37 +796,28 @@ internal partial class Module1
 
     internal static unsafe uint GetGauge32Syntax(Gauge32* c)
     {
-        uint e;
-        e = 66;
-        return e;
+        return 66;
     }
 
     internal static unsafe uint GetCounter64Syntax(Counter64* c)
     {
-        uint e;
-        e = 70;
-        return e;
+        return 70;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsCounter64Valid(Counter64* c)
     {
-        bool e; e = true;
-        return e;
+        return true;
     }
 
     internal static unsafe uint GetOpaqueSyntax(OpaqueStr* c)
     {
-        uint e;
-        e = 68;
-        return e;
+        return 68;
     }
 
     internal static unsafe SnmpSyntax* AssignOpaque(OpaqueStr* c, SnmpSyntax* val)
     {
-        SnmpSyntax* e;
-        e = OctetStrAssign((OctetStr*)c, val);
-        return e;
+        return OctetStrAssign((OctetStr*)c, val);
     }
 
     internal static unsafe void DestroyOpaque(OpaqueStr* c)
@@ -950,30 +828,23 @@ internal partial class Module1
 
     internal static unsafe uint GetAddressSyntax(Address* c)
     {
-        uint e;
-        e = 0;
-        return e;
+        return 0;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsAddressValid(Address* c)
     {
-        bool e; e = false;
-        return e;
+        return false;
     }
 
     internal static unsafe Address.addr_type GetIpAddressType(IpAddress* c)
     {
-        Address.addr_type e;
-        e = ((Address.addr_type)0x0);
-        return e;
+        return Address.addr_type.type_ip;
     }
 
     internal static unsafe uint GetIpAddressSyntax(IpAddress* c)
     {
-        uint e;
-        e = 64;
-        return e;
+        return 64;
     }
 
     /// <summary>
@@ -982,16 +853,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint GetUdpAddressSyntax(UdpAddress* c)
     {
-        uint e;
-        e = 4;
-        return e;
+        return 4;
     }
 
     internal static unsafe Address.addr_type GetUdpAddressType(UdpAddress* c)
     {
-        Address.addr_type e;
-        e = ((Address.addr_type)0x2);
-        return e;
+        return Address.addr_type.type_udp;
     }
 
     internal static unsafe void DestroyGenAddress(GenAddress* c)
@@ -1001,8 +868,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsGenAddressValid(GenAddress* c)
     {
-        bool e; e = true;
-        return e;
+        return true;
     }
 
     internal static unsafe void* DeleteVb(Vb* c, uint e)
@@ -1021,7 +887,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetHandleRetries(SnmpHandle* c, uint iRetries)
     {
-        *((int*)c) = (int)iRetries;
+        c->retries = (int)iRetries;
         return;
     }
 
@@ -1031,11 +897,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int SetValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue)
     {
-        int e;
-        int h;
         // SetHandleSyntax must run before SetHandleOid and QueueHandleValue, because each of these steps acts on the same handle
         // state.
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1050,9 +914,8 @@ internal partial class Module1
         // This value is passed to QueueHandleValue here and in AddSetValue for the set path. Get paths pass
         // 129, AddValue passes 1 and the integer adders pass 2, so keep each value with its
         // matching operation.
-        h = 130;
         // Size 0 is passed here. Only the get and Add overloads with buffers pass a real iSize.
-        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, pcaValue, 130, 0);
         if (e != 0)
         {
             return e;
@@ -1070,9 +933,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int GetValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue, int iSize)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1084,8 +945,7 @@ internal partial class Module1
             return e;
         }
 
-        h = 129;
-        e = QueueHandleValue(c, (void*)pcaValue, h, iSize);
+        e = QueueHandleValue(c, pcaValue, 129, iSize);
         if (e != 0)
         {
             return e;
@@ -1100,9 +960,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int GetValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* piValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1114,8 +972,7 @@ internal partial class Module1
             return e;
         }
 
-        h = 129;
-        e = QueueHandleValue(c, (void*)piValue, h, 0);
+        e = QueueHandleValue(c, piValue, 129, 0);
         if (e != 0)
         {
             return e;
@@ -1131,9 +988,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int AddGetValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue, int iSize)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1145,16 +1000,13 @@ internal partial class Module1
             return e;
         }
 
-        h = 129;
-        e = QueueHandleValue(c, (void*)pcaValue, h, iSize);
+        e = QueueHandleValue(c, pcaValue, 129, iSize);
         return e;
     }
 
     internal static unsafe int AddGetValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* iValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1166,8 +1018,7 @@ internal partial class Module1
             return e;
         }
 
-        h = 129;
-        e = QueueHandleValue(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, iValue, 129, 0);
         return e;
     }
 
@@ -1176,8 +1027,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int AddValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue, int iSize)
     {
-        int e;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1190,14 +1040,13 @@ internal partial class Module1
         }
 
         // The integer overload below passes size 0 with the same operation value 1.
-        e = QueueHandleValue(c, (void*)pcaValue, 1, iSize);
+        e = QueueHandleValue(c, pcaValue, 1, iSize);
         return e;
     }
 
     internal static unsafe int AddValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* iValue)
     {
-        int e;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1209,15 +1058,13 @@ internal partial class Module1
             return e;
         }
 
-        e = QueueHandleValue(c, (void*)iValue, 1, 0);
+        e = QueueHandleValue(c, iValue, 1, 0);
         return e;
     }
 
     internal static unsafe int AddSetValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1229,16 +1076,13 @@ internal partial class Module1
             return e;
         }
 
-        h = 130;
-        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, pcaValue, 130, 0);
         return e;
     }
 
     internal static unsafe int AddSetValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* iValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1250,8 +1094,7 @@ internal partial class Module1
             return e;
         }
 
-        h = 130;
-        e = QueueHandleValue(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, iValue, 130, 0);
         return e;
     }
 
@@ -1260,9 +1103,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int AddIntegerValue(SnmpHandle* c, sbyte* pcaOid, int iType, sbyte* pcaValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1274,16 +1115,13 @@ internal partial class Module1
             return e;
         }
 
-        h = 2;
-        e = QueueHandleValue(c, (void*)pcaValue, h, 0);
+        e = QueueHandleValue(c, pcaValue, 2, 0);
         return e;
     }
 
     internal static unsafe int AddIntegerValue(SnmpHandle* c, sbyte* pcaOid, int iType, uint* iValue)
     {
-        int e;
-        int h;
-        e = SetHandleSyntax(c, iType);
+        int e = SetHandleSyntax(c, iType);
         if (e != 0)
         {
             return e;
@@ -1295,8 +1133,7 @@ internal partial class Module1
             return e;
         }
 
-        h = 2;
-        e = QueueHandleValue(c, (void*)iValue, h, 0);
+        e = QueueHandleValue(c, iValue, 2, 0);
         return e;
     }
 
@@ -1321,7 +1158,6 @@ internal partial class Module1
         // h is 0 or 1 and is used both as a flag and as a shift count, so this expression must
         // stay limited to the low bit.
         int h = iModeRate & 1;
-        int l;
         if (h != 0)
         {
             // Example: 1025 - 257 = 768, so an odd 1025 matches the 768 case. An odd value whose
@@ -1343,11 +1179,10 @@ internal partial class Module1
             e = 0x00100000;
         }
 
-        l = s;
         // Rates other than 768, 1024, 1280 and 1536 add no rate bit and do not fail. Worked
         // values: an even 1024 gives 0x00001000, and an odd 1025 gives 0x00100000 | (0x800 << 1) =
         // 0x00101000.
-        switch (l)
+        switch (s)
         {
             case 768:
                 // With h = 1 the shifted bit equals the unshifted bit of the next case, so an odd
@@ -1380,7 +1215,7 @@ internal partial class Module1
     {
         uint e;
         uint h;
-        int i; i = 0;
+        int i = 0;
 
         // GetTxCount is called again on every pass, so a count that changes during the walk changes the
         // number of passes.
@@ -1405,7 +1240,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroySnmp(CCobraSNMP* c)
     {
-        SnmpHandle* e = *((SnmpHandle**)c);
+        SnmpHandle* e = c->handle;
         // A null handle is skipped, so destroying an object that never connected does not fail.
         if (e != null)
         {
@@ -1417,14 +1252,12 @@ internal partial class Module1
 
     internal static unsafe void* DeleteSnmpHandle(SnmpHandle* c, uint e)
     {
-        void* h;
         DestroySnmpHandle(c);
         if ((e & 1U) != 0U)
         {
             delete(c);
         }
-        h = (void*)c;
-        return h;
+        return c;
     }
 
     /// <summary>
@@ -1433,39 +1266,39 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetTimeout(CCobraSNMP* c, int iTimeout)
     {
-        if (*((SnmpHandle**)c) != null)
+        if (c->handle != null)
         {
             // A negative iTimeout becomes a large unsigned value through this cast.
-            SetHandleTimeout(*((SnmpHandle**)c), (uint)iTimeout);
+            SetHandleTimeout(c->handle, (uint)iTimeout);
         }
         return;
     }
 
     internal static unsafe void SetRetries(CCobraSNMP* c, int iRetries)
     {
-        if (*((SnmpHandle**)c) != null)
+        if (c->handle != null)
         {
             // A negative iRetries wraps through the uint cast and back to the same int value in
             // SetHandleRetries.
-            SetHandleRetries(*((SnmpHandle**)c), (uint)iRetries);
+            SetHandleRetries(c->handle, (uint)iRetries);
         }
         return;
     }
 
     internal static unsafe void SetReadCommunity(CCobraSNMP* c, sbyte* pcaCommunity)
     {
-        if (*((SnmpHandle**)c) != null)
+        if (c->handle != null)
         {
-            SetHandleReadCommunity(*((SnmpHandle**)c), pcaCommunity);
+            SetHandleReadCommunity(c->handle, pcaCommunity);
         }
         return;
     }
 
     internal static unsafe void SetWriteCommunity(CCobraSNMP* c, sbyte* pcaCommunity)
     {
-        if (*((SnmpHandle**)c) != null)
+        if (c->handle != null)
         {
-            SetHandleWriteCommunity(*((SnmpHandle**)c), pcaCommunity);
+            SetHandleWriteCommunity(c->handle, pcaCommunity);
         }
         return;
     }
