@@ -231,30 +231,22 @@ internal partial class Module1
         {
             SetHandleCellTarget((GcHandleCell*)c, new System.Text.StringBuilder("The C++ module failed to load." + "\n").ToString());
 
-            // do { } while (false) runs its body exactly once. It only scopes the increment and
-            // the InitializeDomain call.
-            do
+            // The increment is placed in an empty-try finally block inside a constrained
+            // region, so a thread abort cannot separate the Increment from setting n = true.
+            System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
+            try
             {
-                // The increment is placed in an empty-try finally block inside a constrained
-                // region, so a thread abort cannot separate the Increment from setting n = true.
-                System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                try
-                {
-                }
-                finally
-                {
-                    {
-                        System.Threading.Interlocked.Increment(ref DomainCount);
-                        n = true;
-                    }
-                }
-                // InitializeDomain runs after the counter is taken. If it throws, n is already true and the
-                // catch blocks undo the count through Cleanup.
-                InitializeDomain(c);
-            } while (false);
-
+            }
+            finally
+            {
+                System.Threading.Interlocked.Increment(ref DomainCount);
+                n = true;
+            }
+            // InitializeDomain runs after the counter is taken. If it throws, n is already true and the
+            // catch blocks undo the count through Cleanup.
+            InitializeDomain(c);
         }
-        catch (System.Exception x) when (x is System.Exception)
+        catch (System.Exception x)
         {
             // Cleanup runs only if the increment happened, which keeps DomainCount balanced.
             if (n)
@@ -1360,7 +1352,6 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void ThrowModuleLoadException(string p0, System.Exception p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("msvcm90", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1386,13 +1377,11 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void RegisterModuleUninitializer(System.EventHandler p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void _cexit();
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1477,7 +1466,6 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* _encoded_null();
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1509,19 +1497,16 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int __CxxDetectRethrow(void* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1532,7 +1517,6 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1543,19 +1527,16 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe ulong strlen(sbyte* p0);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("msvcp90", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe sbyte* ExceptionWhat(std.exception* p0);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("msvcrt", EntryPoint = "strchr", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe sbyte* NativeStrchr(sbyte* p0, int p1);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1596,7 +1577,6 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static uint GetLastError();
 
-    /// Return type: HANDLE->void*
     [System.Runtime.InteropServices.DllImport("kernel32", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1613,13 +1593,11 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe ulong fread(void* p0, ulong p1, ulong p2, _iobuf* p3);
 
-    /// Return type: void*
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* memset(void* p0, int p1, ulong p2);
 
-    /// Return type: FILE*
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1651,79 +1629,66 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void GetLocalTime(_SYSTEMTIME* p0);
 
-    /// Return type: Pdu*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Pdu* PduConstruct(Pdu* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void PduDestroy(Pdu* p0);
 
-    /// Return type: Pdu*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Pdu* PduAssign(Pdu* p0, Pdu* p1);
 
-    /// Return type: Pdu*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Pdu* PduAddVb(Pdu* p0, Vb* p1);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int PduGetVb(Pdu* p0, Vb* p1, int p2);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int atol(sbyte* p0);
 
-    /// Return type: Counter32*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Counter32* Counter32Copy(Counter32* p0, Counter32* p1);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpSyntax* Counter32Assign(Counter32* p0, SnmpSyntax* p1);
 
-    /// Return type: UdpAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe UdpAddress* UdpAddressConstruct(UdpAddress* p0, UdpAddress* p1);
 
-    /// Return type: UdpAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe UdpAddress* UdpAddressConstruct(UdpAddress* p0);
 
-    /// Return type: UdpAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe UdpAddress* UdpAddressAssign(UdpAddress* p0, sbyte* p1);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpSyntax* UdpAddressAssign(UdpAddress* p0, SnmpSyntax* p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1748,25 +1713,21 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public extern static unsafe bool UdpAddressParse(UdpAddress* p0, sbyte* p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void UdpAddressDestroy(UdpAddress* p0);
 
-    /// Return type: IpAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe IpAddress* IpAddressConstruct(IpAddress* p0, IpAddress* p1);
 
-    /// Return type: IpAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe IpAddress* IpAddressConstruct(IpAddress* p0, sbyte* p1);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1790,7 +1751,6 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public extern static unsafe bool IpAddressSetValue(IpAddress* p0, uint p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1808,25 +1768,21 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void IpAddressDestroy(IpAddress* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void AddressDestroy(Address* p0);
 
-    /// Return type: GenAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe GenAddress* GenAddressConstruct(GenAddress* p0, GenAddress* p1);
 
-    /// Return type: GenAddress*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe GenAddress* GenAddressConstruct(GenAddress* p0);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1838,49 +1794,41 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public extern static unsafe bool GenAddressParse(GenAddress* p0, sbyte* p1, Address.addr_type p2);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe OctetStr* OctetStrConstruct(OctetStr* p0, OctetStr* p1);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe OctetStr* OctetStrConstruct(OctetStr* p0, byte* p1, uint p2);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe OctetStr* OctetStrConstruct(OctetStr* p0, sbyte* p1);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe OctetStr* OctetStrConstruct(OctetStr* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void OctetStrDestroy(OctetStr* p0);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpSyntax* OctetStrAssign(OctetStr* p0, SnmpSyntax* p1);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe OctetStr* OctetStrAssign(OctetStr* p0, OctetStr* p1);
 
-    /// Return type: OctetStr*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1892,13 +1840,11 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int OctetStrLength(OctetStr* p0);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe sbyte* OctetStrText(OctetStr* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1910,79 +1856,66 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static int _purecall();
 
-    /// Return type: Oid*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Oid* OidConstruct(Oid* p0, sbyte* p1, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p2);
 
-    /// Return type: Oid*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Oid* OidConstruct(Oid* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void OidDestroy(Oid* p0);
 
-    /// Return type: Snmp*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Snmp* SnmpConstruct(Snmp* p0, int* p1, ushort p2, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p3);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void SnmpDestroy(Snmp* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void SocketStartup();
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void SocketCleanup();
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int SnmpGet(Snmp* p0, Pdu* p1, SnmpTarget* p2);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int SnmpSet(Snmp* p0, Pdu* p1, SnmpTarget* p2);
 
-    /// Return type: Gauge32*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Gauge32* Gauge32Copy(Gauge32* p0, Gauge32* p1);
 
-    /// Return type: Counter64*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Counter64* Counter64Construct(Counter64* p0, Counter64* p1);
 
-    /// Return type: Counter64*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Counter64* Counter64Construct(Counter64* p0);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -2000,43 +1933,36 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int Counter64Length(Counter64* p0);
 
-    /// Return type: TimeTicks*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe TimeTicks* TimeTicksCopy(TimeTicks* p0, TimeTicks* p1);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe sbyte* TimeTicksText(TimeTicks* p0);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpSyntax* TimeTicksAssign(TimeTicks* p0, SnmpSyntax* p1);
 
-    /// Return type: CTarget*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe CTarget* TargetConstruct(CTarget* p0, CTarget* p1);
 
-    /// Return type: CTarget*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe CTarget* TargetConstruct(CTarget* p0, Address* p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void TargetDestroy(CTarget* p0);
 
-    /// Return type: SnmpInt32*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -2060,13 +1986,11 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpUInt32* SnmpUInt32Construct(SnmpUInt32* p0);
 
-    /// Return type: SnmpSyntax*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpSyntax* SnmpUInt32Assign(SnmpUInt32* p0, SnmpSyntax* p1);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -2078,61 +2002,51 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int SnmpUInt32Length(SnmpUInt32* p0);
 
-    /// Return type: Vb*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe Vb* VbConstruct(Vb* p0, Vb* p1);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int VbGetValue(Vb* p0, byte* p1, uint* p2);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int VbGetValue(Vb* p0, int* p1);
 
-    /// Return type: unsigned int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe uint VbGetSyntax(Vb* p0);
 
-    /// Return type: char*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe sbyte* VbText(Vb* p0);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void VbDestroy(Vb* p0);
 
-    /// Return type: SnmpTarget*
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe SnmpTarget* SnmpTargetConstruct(SnmpTarget* p0);
 
-    /// Return type: int
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int SnmpTargetSetAddress(SnmpTarget* p0, Address* p1);
 
-    /// Return type: void
     [System.Runtime.InteropServices.DllImport("snmp_pp", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void SnmpTargetDestroy(SnmpTarget* p0);
 
-    /// Return type: void*
     [System.Runtime.InteropServices.DllImport("msvcrt", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
