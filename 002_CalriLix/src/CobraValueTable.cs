@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 internal class CobraValueTable
 {
-    internal const string P = "1.3.6.1.4.1.2680.1";
+    internal const string P = Module1.MonitorOid;
 
     /// <summary>
     /// One id: the OID before its indices, how many indices follow (X, then Y), the syntax, and

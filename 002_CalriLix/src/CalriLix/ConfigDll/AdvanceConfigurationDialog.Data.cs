@@ -8,11 +8,11 @@ namespace CalriLix.ConfigDll
 	{
 		public unsafe AdvanceConfigurationDialog(CCobraSNMP* snmp, bool enable23ms)
 		{
-			CobraSNMP = snmp;
+			this.snmp = snmp;
 			this.enable23ms = enable23ms;
 			mpri_SubFormatSize = enable23ms ? 21 : 18;
 			InitComponent();
-			mpri_Boxes = new TextBox[] { name, location, contact, conductPriority, serialFormat, serialBaud, serialPperiod, serialRxMAC, serialTxMAC, procMode, tagEnable, hmiMode, freeCycles, netMask };
+			mpri_Boxes = new TextBox[] { name, location, contact, conductorPriority, serialFormat, serialBaud, serialPPeriod, serialRxMAC, serialTxMAC, procMode, tagEnable, hmiMode, freeCycles, netMask };
 		}
 
 		/// <summary>
@@ -30,8 +30,8 @@ namespace CalriLix.ConfigDll
 		{
 			long value = 0;
 			window.Title = "Advanced Configuration";
-			Module1.InvalidateValue(CobraSNMP, 19u, 0, 0u, 0u);
-			Module1.GetValue(CobraSNMP, 19u, 0, 0u, 0u, &value);
+			Module1.InvalidateValue(snmp, 19u, 0, 0u, 0u);
+			Module1.GetValue(snmp, 19u, 0, 0u, 0u, &value);
 			Module1.HardwareLimits((int)value, out mpri_iIFType, out mpri_ModeRateSize, out mpri_ModeRateWriteable, out mpri_ProcModeWriteable, out mpri_TagEnableWriteable);
 			modeRateControl.Items.Clear();
 			for (int i = 0; i < mpri_ModeRateSize; i++)
@@ -55,13 +55,13 @@ namespace CalriLix.ConfigDll
 			long value;
 			int result;
 			string text;
-			result = Module1.GetValue(CobraSNMP, 15u, 0, 0u, 0u, &value);
+			result = Module1.GetValue(snmp, 15u, 0, 0u, 0u, &value);
 			if (result != 0)
 			{
 				return result;
 			}
 			persistence.IsChecked = value != 0;
-			result = Module1.GetValue(CobraSNMP, 13u, 0, 0u, 0u, &value);
+			result = Module1.GetValue(snmp, 13u, 0, 0u, 0u, &value);
 			if (result != 0)
 			{
 				return result;
@@ -69,7 +69,7 @@ namespace CalriLix.ConfigDll
 			modeRateControl.SelectedIndex = Module1.ModeRateChoice(value, mpri_ModeRateSize);
 			for (int i = 0; i < mpri_Boxes.Length; i++)
 			{
-				text = Module1.GetValueText(CobraSNMP, mpri_BoxIds[i], 0u, 0u);
+				text = Module1.GetValueText(snmp, mpri_BoxIds[i], 0u, 0u);
 				if (text == null)
 				{
 					return 1;
@@ -98,11 +98,11 @@ namespace CalriLix.ConfigDll
 				}
 				if (Module1.IsScreenText(mpri_BoxIds[i]))
 				{
-					Module1.SetValueText(CobraSNMP, mpri_BoxIds[i], mpri_Boxes[i].Text, 0u, 0u);
+					Module1.SetValueText(snmp, mpri_BoxIds[i], mpri_Boxes[i].Text, 0u, 0u);
 				}
 				else
 				{
-					Module1.SetValue(CobraSNMP, mpri_BoxIds[i], value, 0u, 0u);
+					Module1.SetValue(snmp, mpri_BoxIds[i], value, 0u, 0u);
 				}
 			}
 			if (modeRateControl.SelectedIndex < 0)
@@ -110,7 +110,7 @@ namespace CalriLix.ConfigDll
 				MessageBox.Show("Invalid Value : Mode Rate", "Value Error");
 				return 1;
 			}
-			Module1.SetValue(CobraSNMP, 15u, persistence.IsChecked == true ? 1 : 0, 0u, 0u);
+			Module1.SetValue(snmp, 15u, persistence.IsChecked == true ? 1 : 0, 0u, 0u);
 			return 0;
 		}
 
@@ -123,17 +123,17 @@ namespace CalriLix.ConfigDll
 			int result;
 			while (true)
 			{
-				result = Module1.WriteValue(CobraSNMP, 15u, 0, 0u, 0u);
+				result = Module1.WriteValue(snmp, 15u, 0, 0u, 0u);
 				for (int i = 0; result == 0 && i < mpri_Boxes.Length; i++)
 				{
 					if (!mpri_Boxes[i].IsReadOnly)
 					{
-						result = Module1.WriteValue(CobraSNMP, mpri_BoxIds[i], 0, 0u, 0u);
+						result = Module1.WriteValue(snmp, mpri_BoxIds[i], 0, 0u, 0u);
 					}
 				}
 				if (result == 0 && mpri_ModeRateWriteable != 0)
 				{
-					result = Module1.WriteModeRate(null, CobraSNMP, Module1.ModeRates[modeRateControl.SelectedIndex]);
+					result = Module1.WriteModeRate(null, snmp, Module1.ModeRates[modeRateControl.SelectedIndex]);
 				}
 				if (result == 0)
 				{

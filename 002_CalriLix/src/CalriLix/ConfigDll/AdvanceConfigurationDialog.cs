@@ -41,10 +41,10 @@ namespace CalriLix.ConfigDll
 			this.name = (TextBox)this.window.FindName("Name");
 			this.location = (TextBox)this.window.FindName("Location");
 			this.contact = (TextBox)this.window.FindName("Contact");
-			this.conductPriority = (TextBox)this.window.FindName("ConductorPriority");
+			this.conductorPriority = (TextBox)this.window.FindName("ConductorPriority");
 			this.serialFormat = (TextBox)this.window.FindName("SerialFormat");
 			this.serialBaud = (TextBox)this.window.FindName("SerialBaud");
-			this.serialPperiod = (TextBox)this.window.FindName("SerialPPeriod");
+			this.serialPPeriod = (TextBox)this.window.FindName("SerialPPeriod");
 			this.serialRxMAC = (TextBox)this.window.FindName("SerialRxMAC");
 			this.serialTxMAC = (TextBox)this.window.FindName("SerialTxMAC");
 			this.procMode = (TextBox)this.window.FindName("ProcMode");
@@ -117,8 +117,7 @@ namespace CalriLix.ConfigDll
 			while (true) {
 				result = mpri_UpdateScreenAll();
 				if (result != 0) {
-					MessageBoxResult result2 = MessageBox.Show("Could Not Update Values\n    Retry?", "Error", MessageBoxButton.YesNo);
-					if (result2 == MessageBoxResult.No) {
+					if (MessageBox.Show("Could Not Update Values\n    Retry?", "Error", MessageBoxButton.YesNo) == MessageBoxResult.No) {
 						break;
 					}
 				} else {
@@ -133,25 +132,25 @@ namespace CalriLix.ConfigDll
 		/// screen needs its id added here too, or Refresh shows the cached copy.
 		/// </summary>
 		private unsafe void mpri_VoidAll() {
-			Module1.InvalidateValue(CobraSNMP, 15u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 45u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 44u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 50u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 20u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 32u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 33u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 34u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 35u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 36u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 13u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 41u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 40u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 42u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 48u, 0, 0u, 0u);
-			Module1.InvalidateValue(CobraSNMP, 43u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 15u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 45u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 44u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 50u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 20u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 32u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 33u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 34u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 35u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 36u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 13u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 41u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 40u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 42u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 48u, 0, 0u, 0u);
+			Module1.InvalidateValue(snmp, 43u, 0, 0u, 0u);
 		}
 
-		private unsafe CCobraSNMP* CobraSNMP;
+		private unsafe CCobraSNMP* snmp;
 
 		private bool enable23ms;
 
@@ -177,13 +176,13 @@ namespace CalriLix.ConfigDll
 
 		private TextBox contact;
 
-		private TextBox conductPriority;
+		private TextBox conductorPriority;
 
 		private TextBox serialFormat;
 
 		private TextBox serialBaud;
 
-		private TextBox serialPperiod;
+		private TextBox serialPPeriod;
 
 		private TextBox serialRxMAC;
 

@@ -50,9 +50,8 @@ namespace CalriLix.ConfigDll
 		/// </summary>
 		protected virtual void InitComponent()
 		{
-			FileStream fileStream = null;
 			EventSetter eventSetter = null;
-			fileStream = File.OpenRead(CobraConfig.Path + "CalrilixManagement.xaml");
+			FileStream fileStream = File.OpenRead(CobraConfig.Path + "CalrilixManagement.xaml");
 			window = (Window)XamlReader.Load(fileStream);
 			fileStream.Close();
 
@@ -109,49 +108,10 @@ namespace CalriLix.ConfigDll
 			this.ipAddress.Text = config.IP;
 			this.window.Title = "CalriLix Configuration";
 			this.revision.Content = "(.42)";
-			Visibility visibility;
-			if (CobraConfig.IsEnable(config.Switches, UISwitch.EnableSnmp))
-			{
-				visibility = Visibility.Visible;
-			}
-			else
-			{
-				visibility = Visibility.Hidden;
-			}
-			snmpButton.Visibility = visibility;
-
-			Visibility visibility2;
-			if (CobraConfig.IsEnable(config.Switches, UISwitch.EnableAdvanced))
-			{
-				visibility2 = Visibility.Visible;
-			}
-			else
-			{
-				visibility2 = Visibility.Hidden;
-			}
-			advancedButton.Visibility = visibility2;
-
-			Visibility visibility3;
-			if (CobraConfig.IsEnable(config.Switches, UISwitch.EnableReport))
-			{
-				visibility3 = Visibility.Visible;
-			}
-			else
-			{
-				visibility3 = Visibility.Hidden;
-			}
-			reportButton.Visibility = visibility3;
-
-			Visibility visibility4;
-			if (CobraConfig.IsEnable(config.Switches, UISwitch.EnableConfig))
-			{
-				visibility4 = Visibility.Visible;
-			}
-			else
-			{
-				visibility4 = Visibility.Hidden;
-			}
-			configureButton.Visibility = visibility4;
+			snmpButton.Visibility = CobraConfig.IsEnable(config.Switches, UISwitch.EnableSnmp) ? Visibility.Visible : Visibility.Hidden;
+			advancedButton.Visibility = CobraConfig.IsEnable(config.Switches, UISwitch.EnableAdvanced) ? Visibility.Visible : Visibility.Hidden;
+			reportButton.Visibility = CobraConfig.IsEnable(config.Switches, UISwitch.EnableReport) ? Visibility.Visible : Visibility.Hidden;
+			configureButton.Visibility = CobraConfig.IsEnable(config.Switches, UISwitch.EnableConfig) ? Visibility.Visible : Visibility.Hidden;
 			return;
 		}
 
@@ -177,38 +137,26 @@ namespace CalriLix.ConfigDll
 					break;
 			}
 			// Any nonzero conductor status checks the box.
-			byte dum;
-			if (conductorStatus != 0)
-			{
-				dum = 1;
-			}
-			else
-			{
-				dum = 0;
-			}
-			conductor.IsChecked = dum != 0;
+			conductor.IsChecked = conductorStatus != 0;
 			mainList.ItemsSource = data;
 			return;
 		}
 
 		protected unsafe void OnSnmpButtonClick(object sender, RoutedEventArgs e)
 		{
-			GenericSnmpRWDialog genericSnmpRWDialog = null;
-			genericSnmpRWDialog = new GenericSnmpRWDialog(this.snmp);
+			GenericSnmpRWDialog genericSnmpRWDialog = new GenericSnmpRWDialog(this.snmp);
 			genericSnmpRWDialog.ShowDialog(window);
 		}
 
 		protected unsafe void OnAdvancedButtonClick(object sender, RoutedEventArgs e)
 		{
-			AdvanceConfigurationDialog advanceConfigurationDialog = null;
-			advanceConfigurationDialog = new AdvanceConfigurationDialog(snmp, CobraConfig.IsEnable(config.Switches, UISwitch.Enable23ms));
+			AdvanceConfigurationDialog advanceConfigurationDialog = new AdvanceConfigurationDialog(snmp, CobraConfig.IsEnable(config.Switches, UISwitch.Enable23ms));
 			advanceConfigurationDialog.ShowDialog(window);
 		}
 
 		protected unsafe void OnReportButtonClick(object sender, RoutedEventArgs e)
 		{
-			ReportDialog reportDialog = null;
-			reportDialog = new ReportDialog(snmp, mac, this.config.IP);
+			ReportDialog reportDialog = new ReportDialog(snmp, mac, this.config.IP);
 			reportDialog.ShowDialog(window);
 		}
 
@@ -235,9 +183,7 @@ namespace CalriLix.ConfigDll
 		{
 			if (snmp != null)
 			{
-				CCobraSNMP* ccobraSNMP = snmp;
-				if (ccobraSNMP != null)
-					Module1.DeleteSnmpObject(ccobraSNMP, 1u);
+				Module1.DeleteSnmpObject(snmp, 1u);
 			}
 		}
 
@@ -272,8 +218,8 @@ namespace CalriLix.ConfigDll
 				if (!first)
 				{
 					isEditing = true;
-					((Control)control).Template = (ControlTemplate)window.Resources["editbox"];
-					((Control)control).Focus();
+					control.Template = (ControlTemplate)window.Resources["editbox"];
+					control.Focus();
 				}
 			}
 		}
@@ -297,14 +243,13 @@ namespace CalriLix.ConfigDll
 
 		protected void OnTextBoxEnter(object sender, MouseEventArgs e)
 		{
-			TextBox textBox = null;
-			textBox = (TextBox)sender;
+			TextBox textBox = (TextBox)sender;
 			if (sender != null)
 			{
 				textBox.Focus();
 				// Selecting all of the text on mouse-over lets typing replace the old value.
-				textBox.Select(((string)textBox.Text).Length, 0);
-				textBox.Select(0, ((string)textBox.Text).Length);
+				textBox.Select(textBox.Text.Length, 0);
+				textBox.Select(0, textBox.Text.Length);
 			}
 		}
 
@@ -349,22 +294,22 @@ namespace CalriLix.ConfigDll
 			ReadRxTxInBulk();
 			for (i = 0; i < GetTransmitterCount(); i++)
 			{
-				int num = GetTxBundle(i);
+				int bundle = GetTxBundle(i);
 				int status = GetTxStatus(i);
-				txItem = new RxTx(num, "Tx", i + 1, status, handler);
+				txItem = new RxTx(bundle, "Tx", i + 1, status, handler);
 				data.Add(txItem);
-				if (num < 0 || num > 65535)
+				if (bundle < 0 || bundle > 65535)
 				{
 					isValidData = false;
 				}
 			}
 			for (i = 0; i < GetReceiverCount(); i++)
 			{
-				int num = GetRxBundle(i);
+				int bundle = GetRxBundle(i);
 				int status = GetRxStatus(i);
-				rxTx = new RxTx(num, "Rx", i + 1, status, handler);
+				rxTx = new RxTx(bundle, "Rx", i + 1, status, handler);
 				data.Add(rxTx);
-				if (num < 0 || num > 65535)
+				if (bundle < 0 || bundle > 65535)
 				{
 					isValidData = false;
 				}
@@ -396,21 +341,21 @@ namespace CalriLix.ConfigDll
 				MessageBox.Show("One selection (only) required");
 				return;
 			}
-			bool value23ms = CobraConfig.IsEnable(config.Switches, UISwitch.Enable23ms);
+			bool enable23ms = CobraConfig.IsEnable(config.Switches, UISwitch.Enable23ms);
 			bool ok = false;
 			if (rxTx.Type == "Rx")
 			{
-				receiverSettingDialog = new ReceiverSettingDialog(snmp, rxTx.Number - 1, value23ms);
+				receiverSettingDialog = new ReceiverSettingDialog(snmp, rxTx.Number - 1, enable23ms);
 				receiverSettingDialog.ShowDialog(window);
 				ok = receiverSettingDialog.IsOK;
 			}
 			else
 			{
-				transmitterSettingDialog = new TransmitterSettingDialog(snmp, rxTx.Number - 1, value23ms);
+				transmitterSettingDialog = new TransmitterSettingDialog(snmp, rxTx.Number - 1, enable23ms);
 				transmitterSettingDialog.ShowDialog(window);
 				ok = transmitterSettingDialog.IsOK;
 			}
-			if (ok == true)
+			if (ok)
 			{
 				UpdateScreen();
 			}
@@ -425,9 +370,9 @@ namespace CalriLix.ConfigDll
 		/// Keeps retrying the write until it succeeds or the user answers No; on No the new value
 		/// stays set only locally.
 		/// </summary>
-		private unsafe void WriteRxBoundle(int index, int value)
+		private unsafe void WriteRxBundle(int index, int value)
 		{
-			Module1.SetValue(snmp, 10u, (long)value, (uint)index, 0u);
+			Module1.SetValue(snmp, 10u, value, (uint)index, 0u);
 			while (Module1.WriteValue(snmp, 10u, 0, (uint)index, 0u) != 0)
 			{
 				MessageBoxResult result = MessageBox.Show("Could Not Write Bundle; Retry?\n", "Error", MessageBoxButton.YesNo);
@@ -439,7 +384,7 @@ namespace CalriLix.ConfigDll
 
 		private unsafe void WriteTxBundle(int index, int value)
 		{
-			Module1.SetValue(snmp, 2u, (long)value, (uint)index, 0u);
+			Module1.SetValue(snmp, 2u, value, (uint)index, 0u);
 			while (Module1.WriteValue(snmp, 2u, 0, (uint)index, 0u) != 0)
 			{
 				MessageBoxResult result = MessageBox.Show("Could Not Write Bundle; Retry?\n", "Error", MessageBoxButton.YesNo);
@@ -454,7 +399,7 @@ namespace CalriLix.ConfigDll
 		/// </summary>
 		private unsafe void SetPersistence(int value)
 		{
-			Module1.SetValue(snmp, 15u, (long)value, 0u, 0u);
+			Module1.SetValue(snmp, 15u, value, 0u, 0u);
 			Module1.WriteValue(snmp, 15u, 1, 0u, 0u);
 
 		}
@@ -464,13 +409,13 @@ namespace CalriLix.ConfigDll
 			int i = 0;
 			for (i = 0; i < GetReceiverCount(); i++)
 			{
-				Module1.InvalidateValue(snmp, (uint)12, 0, (uint)i, 0u);
-				Module1.InvalidateValue(snmp, (uint)10, 0, (uint)i, 0u);
+				Module1.InvalidateValue(snmp, 12u, 0, (uint)i, 0u);
+				Module1.InvalidateValue(snmp, 10u, 0, (uint)i, 0u);
 			}
 			for (i = 0; i < GetTransmitterCount(); i++)
 			{
-				Module1.InvalidateValue(snmp, (uint)2, 0, (uint)i, 0u);
-				Module1.InvalidateValue(snmp, (uint)7, 0, (uint)i, 0u);
+				Module1.InvalidateValue(snmp, 2u, 0, (uint)i, 0u);
+				Module1.InvalidateValue(snmp, 7u, 0, (uint)i, 0u);
 			}
 		}
 
@@ -479,32 +424,31 @@ namespace CalriLix.ConfigDll
 		/// </summary>
 		private unsafe void ReadRxTxInBulk()
 		{
-			uint i = 0u;
-			uint count = 0u;
-			count = (uint)Module1.GetTxCount(snmp);
+			uint i;
+			uint count = Module1.GetTxCount(snmp);
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)2, 1, i, 0u);
+				Module1.AddBulkValue(snmp, 2u, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)7, 1, i, 0u);
+				Module1.AddBulkValue(snmp, 7u, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
-			count = (uint)Module1.GetRxCount(snmp);
+			count = Module1.GetRxCount(snmp);
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)12, 1, i, 0u);
+				Module1.AddBulkValue(snmp, 12u, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
 			Module1.BeginBulkRead(snmp);
 			for (i = 0u; i < count; i += 1u)
 			{
-				Module1.AddBulkValue(snmp, (uint)10, 1, i, 0u);
+				Module1.AddBulkValue(snmp, 10u, 1, i, 0u);
 			}
 			Module1.EndBulkRead(snmp);
 
@@ -522,7 +466,7 @@ namespace CalriLix.ConfigDll
 			{
 				isEditing = false;
 				control = (Control)sender;
-				((Control)control).Template = (ControlTemplate)window.Resources["uneditbox"];
+				control.Template = (ControlTemplate)window.Resources["uneditbox"];
 			}
 			if (editingRxTx == null)
 			{
@@ -532,7 +476,7 @@ namespace CalriLix.ConfigDll
 			{
 				if (editingRxTx.Type == "Rx")
 				{
-					WriteRxBoundle(editingRxTx.Number - 1, editingRxTx.Bundle);
+					WriteRxBundle(editingRxTx.Number - 1, editingRxTx.Bundle);
 				}
 				else
 				{

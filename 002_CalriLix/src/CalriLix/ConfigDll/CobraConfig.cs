@@ -7,14 +7,6 @@ using System.Runtime.InteropServices;
 
 namespace CalriLix.ConfigDll
 {
-	/// <summary>
-	/// Has no members.
-	/// </summary>
-	internal class HelperClass
-	{
-	}
-
-
     /// <summary>
     /// Holds the connection settings and UI switches that the dialogs read.
     /// </summary>
@@ -22,8 +14,8 @@ namespace CalriLix.ConfigDll
     {
 
         /// <summary>
-        /// Base directory of the app domain; the XAML files are loaded from here, so they must sit
-        /// beside the executable.
+        /// The folder the XAML files are loaded from: the app domain's base directory unless the
+        /// caller points it elsewhere (the monitor sets its res folder).
         /// </summary>
         public static string Path = AppDomain.CurrentDomain.BaseDirectory;
 
@@ -49,17 +41,14 @@ namespace CalriLix.ConfigDll
 
         public void RunConfig(Window owner)
         {
-            CalrilixManagementDialog dialog = null;
-            Exception ex = null;
-            if (this.IP != null && this.IP != "0.0.0.0" && !(this.IP == "")) {
+            if (this.IP != null && this.IP != "0.0.0.0" && this.IP != "") {
                 try
                 {
-                    dialog = new CalrilixManagementDialog(this);
+                    CalrilixManagementDialog dialog = new CalrilixManagementDialog(this);
                     dialog.ShowDialog(owner);
                 }
-                catch (Exception exception)
+                catch (Exception ex)
                 {
-                    ex = exception;
                     MessageBox.Show(ex.Message, "Error!");
 		        }
             }
@@ -70,16 +59,13 @@ namespace CalriLix.ConfigDll
         /// </summary>
         public void RunReport(Window owner)
 		{
-			ReportAllDialog reportAllDialog = null;
-			Exception ex = null;
 			try
 			{
-				reportAllDialog = new ReportAllDialog(this);
+				ReportAllDialog reportAllDialog = new ReportAllDialog(this);
 				reportAllDialog.ShowDialog(owner);
 			}
-			catch (Exception exception)
+			catch (Exception ex)
 			{
-				ex = exception;
 				MessageBox.Show(ex.Message, "Error!");
 			}
 		}

@@ -32,7 +32,7 @@ namespace CalriLix.ConfigDll
             string text;
             int error;
             if (type.SelectedIndex < 0 || !FormOid()) return;
-            error = Module1.SnmpGetText(*(SnmpHandle**)snmp, oid.Text, Module1.SnmpSyntaxes[type.SelectedIndex], out text);
+            error = Module1.SnmpGetText(snmp->handle, oid.Text, Module1.SnmpSyntaxes[type.SelectedIndex], out text);
             if (error != 0)
             {
                 MessageBox.Show("Could Not Get Value; Error " + error, "Error!");
@@ -51,7 +51,7 @@ namespace CalriLix.ConfigDll
                 return;
             }
             if (type.SelectedIndex < 0 || !FormOid()) return;
-            error = Module1.SnmpSetText(*(SnmpHandle**)snmp, oid.Text, Module1.SnmpSyntaxes[type.SelectedIndex], value.Text);
+            error = Module1.SnmpSetText(snmp->handle, oid.Text, Module1.SnmpSyntaxes[type.SelectedIndex], value.Text);
             if (error != 0)
             {
                 MessageBox.Show("Could Not Put Value; Error " + error, "Error!");

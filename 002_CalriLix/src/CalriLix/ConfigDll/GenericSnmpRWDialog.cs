@@ -104,19 +104,19 @@ namespace CalriLix.ConfigDll
         private bool FormOid()
         {
             int parsedValue;
-            string tmp;
-            System.String textTmp = null;
-            string textTmp2;
+            string oidText;
+            string ixText;
+            string iyText;
             byte no_error = 1;
 
-            tmp = oid.Text;
-            if (tmp.IndexOf('X') != -1)
+            oidText = oid.Text;
+            if (oidText.IndexOf('X') != -1)
             {
-                textTmp = ix.Text.Trim();
-                if (textTmp.Length < 8 && textTmp.Length > 0 &&
-                    Int32.TryParse(textTmp, out parsedValue))
+                ixText = ix.Text.Trim();
+                if (ixText.Length < 8 && ixText.Length > 0 &&
+                    Int32.TryParse(ixText, out parsedValue))
                 {
-                    tmp = tmp.Replace("X", textTmp);
+                    oidText = oidText.Replace("X", ixText);
                 }
                 else
                 {
@@ -124,13 +124,13 @@ namespace CalriLix.ConfigDll
                     no_error = 0;
                 }
             }
-            if (tmp.IndexOf('Y') != -1)
+            if (oidText.IndexOf('Y') != -1)
             {
-                textTmp2 = iy.Text.Trim();
-                if (textTmp2.Length < 8 && textTmp2.Length > 0 &&
-                    Int32.TryParse(textTmp2, out parsedValue))
+                iyText = iy.Text.Trim();
+                if (iyText.Length < 8 && iyText.Length > 0 &&
+                    Int32.TryParse(iyText, out parsedValue))
                 {
-                    tmp = tmp.Replace("Y", textTmp2);
+                    oidText = oidText.Replace("Y", iyText);
                 }
                 else
                 {
@@ -140,7 +140,7 @@ namespace CalriLix.ConfigDll
             }
             if (no_error == 1)
             {
-                oid.Text = tmp;
+                oid.Text = oidText;
             }
             return no_error != 0;
         }

@@ -36,7 +36,7 @@ namespace CalriLix.ConfigDll
             this.snmp = snmp;
             rxIndex = index;
             isOK = false;
-            mpri_SubFormatSize = (enable23ms) ? ((21)) : ((18));
+            mpri_SubFormatSize = enable23ms ? 21 : 18;
             InitComponent();
         }
 
@@ -172,12 +172,11 @@ namespace CalriLix.ConfigDll
             uint userData;
             uint i;
             bool isValid;
-            System.String formString;
 
             if (uint.TryParse(bundle.Text, out userData) &&
-                userData >= 0 && userData <= 65535)
+                userData <= 65535)
             {
-                Module1.SetValue(snmp, 10, (long) userData, (uint) this.rxIndex, 0);
+                Module1.SetValue(snmp, 10, userData, (uint) this.rxIndex, 0);
             }
             else
             {
@@ -195,7 +194,7 @@ namespace CalriLix.ConfigDll
                         isValid = false;
                         break;
                     }
-                    Module1.SetValue(snmp, 8, (long) userData, (uint) this.rxIndex, i);
+                    Module1.SetValue(snmp, 8, userData, (uint) this.rxIndex, i);
                 }
                 else
                 {
@@ -206,8 +205,7 @@ namespace CalriLix.ConfigDll
 
             if (!isValid)
             {
-                formString = "Invalid Value : SubMap, Channel " + (i + 1);
-                MessageBox.Show(formString, "Value Error");
+                MessageBox.Show("Invalid Value : SubMap, Channel " + (i + 1), "Value Error");
                 return 1;
             }
             return 0;

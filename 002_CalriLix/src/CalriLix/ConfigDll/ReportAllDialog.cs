@@ -21,13 +21,13 @@ namespace CalriLix.ConfigDll
         private Button write;               // The button to write to the file
         private Button exit;                // The button to exit/cancel the dialog
 
-        private CobraConfig config;         // Pointer to the config dialog
+        private CobraConfig config;         // The configuration: communities and devices
         private unsafe CG_Report* report;   // The CG_Report structure
         private bool active;                // True when write button has been hit, waiting for complete
         private bool isReportAll;           // Report all devices or only those selected?
         private string dir;                 // Directory to write file
         private string statusMsg;           // Message holding the current write status
-        private double progressValue;       // Amount to increment the progress bar by
+        private double progressValue;       // Steps done, shown by the progress bar
         private bool isDone;                // Dialog is done, write thread should exit
         private AutoResetEvent updateStatusEvent;      // Event used to update the progress bar and label
         protected delegate void PostStatusDelegate(string status);  // Delegate function to post updates
@@ -79,7 +79,7 @@ namespace CalriLix.ConfigDll
             exit.Click += new RoutedEventHandler(OnExitButtonClick);
 
             // Set the progress bar min and max
-            progress.Maximum = 6;
+            progress.Maximum = Module1.ReportSteps.Length;
             progress.Minimum = 0;
             progress.Value = 0;
 
@@ -91,7 +91,6 @@ namespace CalriLix.ConfigDll
         // It shows a file browser to select the directory where the reports will be saved
         protected void OnBrowseButtonClick(Object sender, RoutedEventArgs e)
         {
-            // C# version
             Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
             dlg.RestoreDirectory = true;
             dlg.InitialDirectory = directory.Text;
@@ -112,14 +111,12 @@ namespace CalriLix.ConfigDll
 
         // This function is called when the Write button is pressed. Writes out all configurstions
         // of audio cards found.
-		// This is a .NET event and does not change
         protected void OnWriteButtonClick(Object sender, RoutedEventArgs e)
         {
             int numDevices;
             Thread threadReportAll;
 
-            if (reportAll.IsChecked == true) isReportAll = true;
-            else isReportAll = false;
+            isReportAll = reportAll.IsChecked == true;
 
             Mouse.OverrideCursor = null;
 
@@ -127,7 +124,7 @@ namespace CalriLix.ConfigDll
 
             if (isReportAll) numDevices = config.deviceIPs.Count;
             else numDevices = config.selectedDeviceIPs.Count;
-            progress.Maximum = numDevices * 6;
+            progress.Maximum = numDevices * Module1.ReportSteps.Length;
             progress.Minimum = 0;
             progress.Value = 0;
             progressValue = 0;
@@ -161,11 +158,10 @@ namespace CalriLix.ConfigDll
         }
 
         // This function is called when the Exit button is pressed.
-		// This is a .NET event and does not change
         protected unsafe void OnExitButtonClick(Object sender, RoutedEventArgs e)
         {
             // Wait until files are written
-            if (report != null && active == true)
+            if (report != null && active)
             {
                 Module1.StopReport(report);
             }

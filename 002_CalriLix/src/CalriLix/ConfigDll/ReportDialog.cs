@@ -64,16 +64,14 @@ namespace CalriLix.ConfigDll
             exit.Click += new RoutedEventHandler(OnExitButtonClick);
 
             // Set the progress bar min and max
-            progress.Maximum = 6;
+            progress.Maximum = Module1.ReportSteps.Length;
             progress.Minimum = 0;
             progress.Value = 0;
         }
 
         // Shows a file browser to pick the folder to store the information
-        // This is a .NET event and does not change
         protected void OnBrowseButtonClick(Object sender, RoutedEventArgs e)
         {
-            // C# version
             Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
             dlg.RestoreDirectory = true;
             dlg.InitialDirectory = directory.Text;
@@ -93,7 +91,6 @@ namespace CalriLix.ConfigDll
         }
 
         // This function is called when the Exit button is pressed.
-        // This is a .NET event and does not change
         protected void OnExitButtonClick(Object sender, RoutedEventArgs e)
         {
             // This will re-enable all other windows and return to the parent window

@@ -18,7 +18,7 @@ namespace CalriLix.ConfigDll
 			this.Type = type;
 			this.Number = number;
 			this.Status = status;
-			this.handler = (OnBundleChangedHandler)handler;
+			this.handler = handler;
 		}
 
 		public int Bundle

@@ -11,7 +11,7 @@ namespace CalriLix.ConfigDll
     {
         uint mpri_uiModeRate;        // Mode rate setting
         uint mpri_uiChPerBundle;     // Number of channels per bundle used by downloaded Cobra firmware
-        int mpri_SubFormatSize;     // Size of the ReadBuffer used
+        int mpri_SubFormatSize;     // Number of sub-format choices offered
 
         private Window window;              // Window itself;
 
@@ -41,7 +41,7 @@ namespace CalriLix.ConfigDll
             this.snmp = snmp;
             txIndex = index;
             isOK = false;
-            mpri_SubFormatSize = (enable23ms) ? ((21)) : ((18));
+            mpri_SubFormatSize = enable23ms ? 21 : 18;
             InitComponent();
         }
 
@@ -96,7 +96,7 @@ namespace CalriLix.ConfigDll
 
             clearAll.Click += new RoutedEventHandler(OnClearAllButtonClick);
             allSame.Click += new RoutedEventHandler(OnAllSameButtonClick);
-            txSubFormat[0].SelectionChanged += new SelectionChangedEventHandler(OnSelectionChanged);
+            txSubFormat[0].SelectionChanged += new SelectionChangedEventHandler(OnFirstSubFormatChanged);
         }
 
         // Reset to state stored in device
@@ -140,17 +140,17 @@ namespace CalriLix.ConfigDll
         // Clear all SubMap entries
         protected void OnClearAllButtonClick(Object sender, RoutedEventArgs e)
         {
-            OnClearSubmap();
+            ClearSubMaps();
         }
 
         // Make all channels responsive to the changes in Channel 1
         protected void OnAllSameButtonClick(Object sender, RoutedEventArgs e)
         {
-            OnAllsame();
+            ApplyAllSame();
         }
 
         // Follow the changes in channel 1
-        protected void OnSelectionChanged(Object sender, SelectionChangedEventArgs e)
+        protected void OnFirstSubFormatChanged(Object sender, SelectionChangedEventArgs e)
         {
             int i;
             int index = txSubFormat[0].SelectedIndex;   // Select the index of the first pair
@@ -233,7 +233,7 @@ namespace CalriLix.ConfigDll
         }
 
         // Toggle All Same check mark
-        private void OnAllsame()
+        private void ApplyAllSame()
         {
             uint i;
             int index = txSubFormat[0].SelectedIndex;
@@ -252,7 +252,7 @@ namespace CalriLix.ConfigDll
         }
 
         // Clear all sub map values
-        private void OnClearSubmap()
+        private void ClearSubMaps()
         {
             uint i;
             for (i = 0; i < mpri_uiChPerBundle; i++)
