@@ -71,7 +71,7 @@ namespace CalriLix.Tests
         [InlineData("1x2", false)]
         public void OidListsAreChecked(string oids, bool valid)
         {
-            Assert.Equal(valid, OidManager.isValidOids(oids));
+            Assert.Equal(valid, OidManager.IsValidOids(oids));
         }
     }
 }

@@ -5,9 +5,6 @@ internal class Module1{
 [System.STAThread()]
 internal static int Main(string[] args)
 {
-	System.Exception e = null;
-	int ret_value = 0;
-	
 	try
 	{
 		// Run blocks until the application exits, so any exception that escapes it ends up in the
@@ -15,16 +12,13 @@ internal static int Main(string[] args)
 		CalriLix.Cobramon.CobramonApp.GetApp().Run();
 		// Handles the top level exceptions.
 	}
-	catch (System.Exception exp1)
+	catch (System.Exception e)
 	{
-		e = exp1;
-		
 		// Only the message text is shown; the exception's type and stack are not displayed.
 		System.Windows.MessageBox.Show(e.Message, "Error!");
 	}	
 
-	ret_value = 0;
-	return (ret_value);
+	return 0;
 }
 
 }

@@ -123,7 +123,7 @@ namespace CalriLix.Cobramon
 			onDefaultWidth.Add("MAC Address", string.Format("{0}", (int)column.ActualWidth));
 			
 			// Stores the watch columns' current widths and order before the options are saved.
-			ResetWatchColumnOrder();
+			StoreWatchColumnLayout();
 			
 			CobramonApp.GetApp().OManager.Save();
 		}
@@ -225,8 +225,8 @@ namespace CalriLix.Cobramon
 			setter = new EventSetter();
 			// Adding the setter to the item style attaches the double-click handler to every row
 			// the list creates.
-			setter.Event = (RoutedEvent)Control.MouseDoubleClickEvent;
-			setter.Handler = new MouseButtonEventHandler(DclikListView);
+			setter.Event = Control.MouseDoubleClickEvent;
+			setter.Handler = new MouseButtonEventHandler(OnDeviceDoubleClick);
 			style.Setters.Add(setter);
 			// Column header's clicked event. 
 			columnHeaderStyle = (Style)window.FindName("ColumnHeaderSyle");
@@ -292,10 +292,7 @@ namespace CalriLix.Cobramon
 			int indices;
 			string[] ips = null;
 			UpdaterManager updater = null;
-			ips = null;
-			Exception ex = null;
 			Dictionary<string, string> dictionary = null;
-			ex = null;
 			updater = CobramonApp.GetApp().UManager;
 			indices = deviceList.SelectedItems.Count;
 			
@@ -313,9 +310,8 @@ namespace CalriLix.Cobramon
 				updater.Init();
 				updater.Update(ips);
 			}
-			catch (Exception exception)
+			catch (Exception ex)
 			{
-				ex = exception;
 				// Update errors show in the status bar and are not rethrown.
 				status.Text = ex.Message;
 			}
@@ -366,7 +362,7 @@ namespace CalriLix.Cobramon
 			OidManagementDialog dialog = null; 
 			// Saves the current order and widths first, so the chooser starts from what is on
 			// screen.
-			ResetWatchColumnOrder();  // Save current columns sequence first.
+			StoreWatchColumnLayout();  // Save current columns sequence first.
 			dialog = new OidManagementDialog();
 			dialog.ShowDialog(window);
 			
@@ -438,7 +434,7 @@ namespace CalriLix.Cobramon
 		}
 
 		////////////////	
-		protected void DclikListView(object sender, MouseButtonEventArgs e)
+		protected void OnDeviceDoubleClick(object sender, MouseButtonEventArgs e)
 		{
 			CobraConfig cobra = null;
 			Dictionary<string, string> dictionary = null;
@@ -615,7 +611,7 @@ namespace CalriLix.Cobramon
 		protected void CanCopy(object sender, CanExecuteRoutedEventArgs e)
 		{
 			// Enables Copy only when at least one row is selected.
-			e.CanExecute = (deviceList.SelectedItem != null) ? true : false;
+			e.CanExecute = deviceList.SelectedItem != null;
 		}
 		
 		// Copy to clipboard.
@@ -676,7 +672,7 @@ namespace CalriLix.Cobramon
 		{
 			// The 200 ms timer calls this, so the menu items follow the selection without a
 			// selection handler.
-			bool select = (deviceList.SelectedItem != null) ? true : false;
+			bool select = deviceList.SelectedItem != null;
 			configure.IsEnabled = select;
 			report.IsEnabled = select;
 			updateFirmware.IsEnabled = select;
@@ -787,7 +783,6 @@ namespace CalriLix.Cobramon
 			int index;
 			string value;
 			string enable = null;
-			Exception exception = null;
 			config = new CobraConfig();
 			CobramonApp.GetApp();
 			// The path is pointing to resource path.
@@ -829,12 +824,11 @@ namespace CalriLix.Cobramon
 			}
 			catch (Exception ex)
 			{
-				exception = ex;
-				MessageBox.Show(String.Format("CC_Enable or CC_UIMask format error! {0}", exception.Message), "Error!");
+				MessageBox.Show(String.Format("CC_Enable or CC_UIMask format error! {0}", ex.Message), "Error!");
 				// On a parse error, both switch values fall back to fixed masks. Switches is set
 				// again here even when it parsed.
-				config.Switches = (UISwitch)5;
-				config.SwitchMask = (UISwitch)15;
+				config.Switches = UISwitch.UIS_CONFIG | UISwitch.UIS_ADVANCED;
+				config.SwitchMask = UISwitch.UIS_CONFIG | UISwitch.UIS_REPORT | UISwitch.UIS_ADVANCED | UISwitch.UIS_SNMP;
 			}
 			config.Type = 1; // The config is invoked from "Discovery UI".  
 			return config;
@@ -929,7 +923,7 @@ namespace CalriLix.Cobramon
 			return index;
 		}
 		
-		private void ResetWatchColumnOrder()
+		private void StoreWatchColumnLayout()
 		{
 			int i;
 			int order;

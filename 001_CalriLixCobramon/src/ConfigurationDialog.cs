@@ -144,7 +144,7 @@ namespace CalriLix.Cobramon
                 adp = CobramonApp.GetApp().DManager.Adapters[neuid];
                 adp.ip_start = adapterList[i].IPDefaultStart;
                 adp.ip_end = adapterList[i].IPDefaultEnd;
-                adp.autoassign = adapterList[i].AutoAssign == "1" ? true : false;
+                adp.autoassign = adapterList[i].AutoAssign == "1";
                 CalriLixConfiguration.Section.AdapterList.Add(adapterList[i]);
             }
 
@@ -202,7 +202,7 @@ namespace CalriLix.Cobramon
 
                 SetIPStartString(adapterList[index].IPDefaultStart);
                 SetIPEndString(adapterList[index].IPDefaultEnd);
-                autoAssign.IsChecked = adapterList[index].AutoAssign == "1" ? true : false;
+                autoAssign.IsChecked = adapterList[index].AutoAssign == "1";
                 // The enabled state of the IP fields must follow the checkbox; setting IsChecked
                 // from code raises no Click, so this is called by hand.
                 OnSetAutoAssign();

@@ -162,7 +162,7 @@ namespace CalriLix.Cobramon
             }
 
             // Update value in data grid
-            UpdateDefautValue();
+            UpdateDefaultValue();
 
             for (int i = 0; i < newDevices.Count; ++i)
             {
@@ -421,7 +421,7 @@ namespace CalriLix.Cobramon
         private void RefreshDeviceValue(Device device)
         {
             Variable var;
-            int i, earlier;
+            int i, current;
             string key;
             Column column;
             VariableVector vv;
@@ -453,24 +453,24 @@ namespace CalriLix.Cobramon
                 // OID; e.g. first 100, now 130 shows "30".
                 if (var.type == 'A' && var.valid)
                 {
-                    earlier = 0;
-                    if (!int.TryParse(var.value, out earlier))
+                    current = 0;
+                    if (!int.TryParse(var.value, out current))
                     {
-                        earlier = 0;
+                        current = 0;
                     }
                     // Key is MAC plus OID so baselines stay separate per device; ClearInitCounter
                     // restarts all of them.
                     key = string.Format("{0}+{1}", device.mac , var.name);
                     if (!counterInitValues.ContainsKey(key))
                     {
-                        counterInitValues.Add(key, earlier);
+                        counterInitValues.Add(key, current);
                     }
-                    int init = counterInitValues[key];
+                    int baseline = counterInitValues[key];
                     string val;
                     // A value below the baseline shows "Overflow" until the baseline is cleared.
-                    if (earlier >= init)
+                    if (current >= baseline)
                     {
-                        val = string.Format("{0}" ,earlier - init);
+                        val = string.Format("{0}" ,current - baseline);
                     }
                     else
                     {
@@ -493,7 +493,7 @@ namespace CalriLix.Cobramon
                 }
             }
         }
-        private void UpdateDefautValue()
+        private void UpdateDefaultValue()
         {
             Device d = null;
             int valIndex;

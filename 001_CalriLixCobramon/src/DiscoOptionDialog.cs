@@ -104,7 +104,6 @@ namespace CalriLix.Cobramon
             string neuvalue = null;
             string defaultvalue = null;
             bool en;
-            Exception exc = null;
 
             readCommunity.Text = CalriLixConfiguration.GetValue("CommonSetting", "CC_ReadCommunity", "Public");
             writeCommunity.Text = CalriLixConfiguration.GetValue("CommonSetting", "CC_WriteCommunity", "Private");
@@ -114,8 +113,6 @@ namespace CalriLix.Cobramon
 
             defaultvalue = "0";
             neuvalue = CalriLixConfiguration.GetValue("CommonSetting", "CC_Enable", defaultvalue);
-            neuswitch = UISwitch.UIS_CONFIG;
-            maskswitch = UISwitch.UIS_CONFIG | UISwitch.UIS_REPORT | UISwitch.UIS_ADVANCED | UISwitch.UIS_SNMP;
             // If either parse fails the defaults stay: only the config flag checked and the mask
             // showing config, report, advanced and SNMP. If only CC_UIMask fails, the parsed
             // CC_Enable value is kept with the default mask.
@@ -127,8 +124,7 @@ namespace CalriLix.Cobramon
             }
             catch (Exception e)
             {
-                exc = e;
-                MessageBox.Show(string.Format("CC_Enable or CC_UIMask format error! {0}", exc.Message), "Error!");
+                MessageBox.Show(string.Format("CC_Enable or CC_UIMask format error! {0}", e.Message), "Error!");
             }
  
             // The 23mS option is always hidden, disabled and unchecked whatever the mask says, so
@@ -141,20 +137,20 @@ namespace CalriLix.Cobramon
             // The mask decides whether each checkbox can be seen, and CC_Enable decides whether it
             // is ticked. A hidden box still keeps its ticked state and is saved with it.
             en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_ADVANCED);
-            enableAdvanced.Visibility = en == true ? Visibility.Visible : Visibility.Hidden;
-            enableAdvanced.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_ADVANCED) == true ? true : false;
+            enableAdvanced.Visibility = en ? Visibility.Visible : Visibility.Hidden;
+            enableAdvanced.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_ADVANCED);
 
             en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_CONFIG);
-            enableConfig.Visibility = en == true ? Visibility.Visible : Visibility.Hidden;
-            enableConfig.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_CONFIG) == true ? true : false;
+            enableConfig.Visibility = en ? Visibility.Visible : Visibility.Hidden;
+            enableConfig.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_CONFIG);
 
             en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_REPORT);
-            enableReport.Visibility = en == true ? Visibility.Visible : Visibility.Hidden;
-            enableReport.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_REPORT) == true ? true : false;
+            enableReport.Visibility = en ? Visibility.Visible : Visibility.Hidden;
+            enableReport.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_REPORT);
         
             en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_SNMP);
-            enableSnmp.Visibility = en == true ? Visibility.Visible : Visibility.Hidden;
-            enableSnmp.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_SNMP) == true ? true : false;
+            enableSnmp.Visibility = en ? Visibility.Visible : Visibility.Hidden;
+            enableSnmp.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_SNMP);
         }
 
         /// <summary>
@@ -173,7 +169,7 @@ namespace CalriLix.Cobramon
             }
             else
             {
-                num = (uint)(num / 10) * 10;
+                num = num / 10 * 10;
                 num = num < 150 ? 150 : num;
                 timeout.Text = string.Format("{0}", num);
             }

@@ -13,8 +13,8 @@ namespace CalriLix.Cobramon
     {
         // data members
         private Window window;
-        private TextBox @object;
-        private TextBox column;
+        private TextBox oidBox;
+        private TextBox nameBox;
         private Button ok;
         private Button cancel;
 
@@ -53,7 +53,7 @@ namespace CalriLix.Cobramon
             }
 
             // ReadOnly disables both fields, and in that mode OnOK closes without setting isOK.
-            this.column.IsEnabled = this.@object.IsEnabled = !(this.type == OidRWType.ReadOnly);
+            this.nameBox.IsEnabled = this.oidBox.IsEnabled = this.type != OidRWType.ReadOnly;
             this.window.ShowDialog();
         }
         
@@ -66,12 +66,12 @@ namespace CalriLix.Cobramon
             // after InitComponent has run.
             get
             {
-                return this.@object.Text;
+                return this.oidBox.Text;
             }
 
             set
             {
-                this.@object.Text = value;
+                this.oidBox.Text = value;
             }
         }
         
@@ -82,12 +82,12 @@ namespace CalriLix.Cobramon
         {
             get
             {
-                return this.column.Text;
+                return this.nameBox.Text;
             }
 
             set
             {
-                this.column.Text = value;
+                this.nameBox.Text = value;
             }
         }
         
@@ -115,8 +115,8 @@ namespace CalriLix.Cobramon
             this.window = (Window)XamlReader.Load(stream);
             stream.Close();
 
-            this.@object = (TextBox)this.window.FindName("Object");
-            this.column = (TextBox)this.window.FindName("Column");
+            this.oidBox = (TextBox)this.window.FindName("Object");
+            this.nameBox = (TextBox)this.window.FindName("Column");
             this.ok = (Button)this.window.FindName("OK");
             this.cancel = (Button)this.window.FindName("Cancel");
 
@@ -140,13 +140,13 @@ namespace CalriLix.Cobramon
             // the dialog as cancelled.
             if (this.type != OidRWType.ReadOnly)
             {
-                if (this.column.Text.Length == 0)
+                if (this.nameBox.Text.Length == 0)
                 {
                     MessageBox.Show("Wrong column name.", "Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     return;
                 }
 
-                if (!OidManager.IsValidOid(this.@object.Text))
+                if (!OidManager.IsValidOid(this.oidBox.Text))
                 {
                     MessageBox.Show("Wrong Object ID format.", "Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     return;

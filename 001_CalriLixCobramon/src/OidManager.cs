@@ -189,7 +189,7 @@ namespace CalriLix.Cobramon
         /// Comma-separated list check; "1.2, 3.4" passes, while an empty entry such as "1.2,"
         /// fails.
         /// </summary>
-        public static bool isValidOids(string oid)
+        public static bool IsValidOids(string oid)
         {
             string[] oids = null;
             char[] split = { ',' };

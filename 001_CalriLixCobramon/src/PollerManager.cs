@@ -101,7 +101,6 @@ namespace CalriLix.Cobramon
 
         public void AddToWatch(string ip)
         {
-            //poller관련.
             int i, j;
             List<string> oids = null;
 

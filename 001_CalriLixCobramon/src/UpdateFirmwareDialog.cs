@@ -17,15 +17,14 @@ namespace CalriLix.Cobramon
     class UpdateFirmwareDialog
     {
         /// <summary>
-        /// Device type codes, matched against unit.type and Version.type. The switch in OnUpdate
-        /// uses the same numbers as literals, so both must change together.
+        /// Device type codes, matched against unit.type and Version.type.
         /// </summary>
-        static readonly int CN_RAVE = 0;
-        static readonly int CN_REFER = 1;
-        static readonly int CN_CM1 = 2;
-        static readonly int CN_CM1AMD = 3;
-        static readonly int CN_CM2 = 4;
-        static readonly int CN_CM2AMD = 5;
+        const int CN_RAVE = 0;
+        const int CN_REFER = 1;
+        const int CN_CM1 = 2;
+        const int CN_CM1AMD = 3;
+        const int CN_CM2 = 4;
+        const int CN_CM2AMD = 5;
 
         /// <summary>
         /// Expected image sizes in bytes: 0x020000 is 128 KiB, 0x080000 is 512 KiB, 0x100000 is 1
@@ -331,23 +330,23 @@ namespace CalriLix.Cobramon
                 // AMD variants take the same image type and size as their base model.
                 switch (unit.type)
                 {
-                    case 0: // rave
+                    case CN_RAVE:
                         if (fileSize == FILESIZE_RAVE && selectVersion.type == CN_RAVE)
                             check = true;
                         break;
-                    case 1: // refer
+                    case CN_REFER:
                         if (fileSize == FILESIZE_REFER && selectVersion.type == CN_REFER)
                             check = true;
                         break;
-                    case 2: // cm1
-                    case 3: // cm1amd
+                    case CN_CM1:
+                    case CN_CM1AMD:
                         if (fileSize == FILESIZE_CM1 && selectVersion.type == CN_CM1)
                         {
                             check = true;
                         }
                         break;
-                    case 4: // cm2
-                    case 5: // cm2amd
+                    case CN_CM2:
+                    case CN_CM2AMD:
                         if (fileSize == FILESIZE_CM2 && selectVersion.type == CN_CM2)
                         {
                             check = true;
@@ -407,8 +406,8 @@ namespace CalriLix.Cobramon
                     // Boot reprogramming is warned about if the device needs it, if the images
                     // differ, or if the user forced it. Config is warned about if it needs
                     // updating or the user chose any config mode.
-                    boot = updateCheck.boot_update || updateCheck.boot_differs || updateBoot != 0 ? true : false;
-                    conf = updateCheck.config_update || updateConfig != 0 ? true : false;
+                    boot = updateCheck.boot_update || updateCheck.boot_differs || updateBoot != 0;
+                    conf = updateCheck.config_update || updateConfig != 0;
 
                     if (boot && conf)
                         t = "boot code and configuration records.";

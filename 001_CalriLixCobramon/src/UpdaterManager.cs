@@ -53,7 +53,7 @@ namespace CalriLix.Cobramon
         {
             Job job = null;
             int status = 0;
-            bool firstTime;
+            bool applyToAll;
             Unit unit = null;
             CalriLix.PACNFirm.Version version = null;
             UpdateFirmwareDialog uf = null;
@@ -70,7 +70,7 @@ namespace CalriLix.Cobramon
             dlg2 = null;
             message = null;
             status = 0;
-            firstTime = false;
+            applyToAll = false;
             updateBoot = 0;
             updateCode = 0;
             version = null;
@@ -99,7 +99,7 @@ namespace CalriLix.Cobramon
                     break;
                 }
                 // version mismath
-                if (!firstTime || !unit.ver.valid || unit.custom.Length != 0
+                if (!applyToAll || !unit.ver.valid || unit.custom.Length != 0
                     || version == null
                     || !unit.ver.is_compatible(version))
                 {
@@ -112,7 +112,7 @@ namespace CalriLix.Cobramon
                         break;
                     }
                     version = uf.SelectVersion;
-                    firstTime = uf.ApplyAll;
+                    applyToAll = uf.ApplyAll;
                     updateBoot = uf.UpdateBoot;
                     updateCode = uf.UpdateCode;
                     updateConfig = uf.UpdateConfig;
