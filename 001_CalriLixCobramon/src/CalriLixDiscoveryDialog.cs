@@ -421,9 +421,8 @@ namespace CalriLix.Cobramon
 			Monitor.Enter(criticalSection);
 			try
 			{
-				// Clearing the init counter before Reset makes every device be queried again, not
-				// only new ones.
-				CobramonApp.GetApp().DManager.ClearInitCounter(); // Refresh all devices. 
+				// Counters shown relative to their first value start again from the next poll.
+				CobramonApp.GetApp().DManager.ClearCounterBaselines(); // Refresh all devices. 
 				CobramonApp.GetApp().DManager.Reset();
 			}
 			finally
@@ -658,7 +657,7 @@ namespace CalriLix.Cobramon
 			Monitor.Enter(criticalSection);
 			try
 			{
-				CobramonApp.GetApp().DManager.ClearInitCounter(); // Refresh all devices. 
+				CobramonApp.GetApp().DManager.ClearCounterBaselines(); // Refresh all devices. 
 				CobramonApp.GetApp().DManager.Reset();
 			}
 			finally

@@ -102,7 +102,7 @@ namespace CalriLix.Cobramon
             string start = null;
             string end = null;
             string autostatus = null;
-            string neuid = null;
+            string adapterName = null;
             Adapter adp = null;
             int i;
 
@@ -140,8 +140,8 @@ namespace CalriLix.Cobramon
             CalriLixConfiguration.Section.AdapterList.RemoveAll();
             for (i = 0; i < adapterList.Count; i++)
             {
-                neuid = adapterList[i].Value;
-                adp = CobramonApp.GetApp().DManager.Adapters[neuid];
+                adapterName = adapterList[i].Value;
+                adp = CobramonApp.GetApp().DManager.Adapters[adapterName];
                 adp.ip_start = adapterList[i].IPDefaultStart;
                 adp.ip_end = adapterList[i].IPDefaultEnd;
                 adp.autoassign = adapterList[i].AutoAssign == "1";
@@ -219,15 +219,15 @@ namespace CalriLix.Cobramon
         protected void OnIPDefault(object sender, RoutedEventArgs e)
         {
             int index;
-            string neuid = null;
+            string adapterName = null;
             string autostatus = null;
             Adapter adp = null;
 
             index = adapter.SelectedIndex;
             if (index != -1)
             {
-                neuid = (string)adapter.SelectedItem;
-                adp = CobramonApp.GetApp().DManager.Adapters[neuid];
+                adapterName = (string)adapter.SelectedItem;
+                adp = CobramonApp.GetApp().DManager.Adapters[adapterName];
                 SetIPStartString(adp.ip_start_default);
                 SetIPEndString(adp.ip_end_default);
                 autoAssign.IsChecked = adp.autoassign;

@@ -23,7 +23,7 @@ namespace CalriLix.Cobramon
             Devices = new List<Device>();
             values = new ObservableCollection<Dictionary<string, string>>();
             CurrentAdapter = null;
-            counterInitValues = new Dictionary<string, int>();
+            counterBaselines = new Dictionary<string, int>();
             // Devices whose age reaches this value count as dead: no longer watched and shown with
             // the dead icon.
             ageToDie = 5000;
@@ -267,9 +267,9 @@ namespace CalriLix.Cobramon
         {
             return ( ip == null || ip == "0.0.0.0" || ip == "");
         }
-        public void ClearInitCounter()
+        public void ClearCounterBaselines()
         {
-            counterInitValues.Clear();
+            counterBaselines.Clear();
         }
         /// <summary>
         /// Builds or rebuilds the row for a device: status, addresses, then a blank placeholder for
@@ -458,14 +458,14 @@ namespace CalriLix.Cobramon
                     {
                         current = 0;
                     }
-                    // Key is MAC plus OID so baselines stay separate per device; ClearInitCounter
+                    // Key is MAC plus OID so baselines stay separate per device; ClearCounterBaselines
                     // restarts all of them.
                     key = string.Format("{0}+{1}", device.mac , var.name);
-                    if (!counterInitValues.ContainsKey(key))
+                    if (!counterBaselines.ContainsKey(key))
                     {
-                        counterInitValues.Add(key, current);
+                        counterBaselines.Add(key, current);
                     }
-                    int baseline = counterInitValues[key];
+                    int baseline = counterBaselines[key];
                     string val;
                     // A value below the baseline shows "Overflow" until the baseline is cleared.
                     if (current >= baseline)
@@ -540,7 +540,7 @@ namespace CalriLix.Cobramon
             result = emptyValue.ToString();
             return result;
         }
-        Dictionary<string , int> counterInitValues;
+        Dictionary<string , int> counterBaselines;
         private ObservableCollection<Dictionary<string,string>> values;
         private int ageToDie;
     }

@@ -99,10 +99,10 @@ namespace CalriLix.Cobramon
 
         protected void InitDiscoOption()
         {
-            UISwitch neuswitch = UISwitch.UIS_CONFIG;
-            UISwitch maskswitch = UISwitch.UIS_CONFIG | UISwitch.UIS_REPORT | UISwitch.UIS_ADVANCED | UISwitch.UIS_SNMP;
-            string neuvalue = null;
-            string defaultvalue = null;
+            UISwitch enabledSwitches = UISwitch.UIS_CONFIG;
+            UISwitch switchMask = UISwitch.UIS_CONFIG | UISwitch.UIS_REPORT | UISwitch.UIS_ADVANCED | UISwitch.UIS_SNMP;
+            string switchText = null;
+            string defaultText = null;
             bool en;
 
             readCommunity.Text = CalriLixConfiguration.GetValue("CommonSetting", "CC_ReadCommunity", "Public");
@@ -111,16 +111,16 @@ namespace CalriLix.Cobramon
             retries.Text = CalriLixConfiguration.GetValue("CommonSetting", "CC_Retries", "2");
             holdoff.Text = CalriLixConfiguration.GetValue("CommonSetting", "CC_Delay", "100");
 
-            defaultvalue = "0";
-            neuvalue = CalriLixConfiguration.GetValue("CommonSetting", "CC_Enable", defaultvalue);
+            defaultText = "0";
+            switchText = CalriLixConfiguration.GetValue("CommonSetting", "CC_Enable", defaultText);
             // If either parse fails the defaults stay: only the config flag checked and the mask
             // showing config, report, advanced and SNMP. If only CC_UIMask fails, the parsed
             // CC_Enable value is kept with the default mask.
             try
             {
-                neuswitch = (UISwitch)Enum.Parse(typeof(UISwitch), neuvalue);
-                neuvalue = CalriLixConfiguration.GetValue("CommonSetting", "CC_UIMask", maskswitch.ToString());
-                maskswitch = (UISwitch)Enum.Parse(typeof(UISwitch), neuvalue);
+                enabledSwitches = (UISwitch)Enum.Parse(typeof(UISwitch), switchText);
+                switchText = CalriLixConfiguration.GetValue("CommonSetting", "CC_UIMask", switchMask.ToString());
+                switchMask = (UISwitch)Enum.Parse(typeof(UISwitch), switchText);
             }
             catch (Exception e)
             {
@@ -129,28 +129,28 @@ namespace CalriLix.Cobramon
  
             // The 23mS option is always hidden, disabled and unchecked whatever the mask says, so
             // SaveDiscoOption never sets UIS_23mS from here.
-            en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_23mS);
+            en = CobraConfig.IsEnable(switchMask, UISwitch.UIS_23mS);
             enable23mS.Visibility = Visibility.Hidden;
             enable23mS.IsEnabled = false;
             enable23mS.IsChecked = false;
 
             // The mask decides whether each checkbox can be seen, and CC_Enable decides whether it
             // is ticked. A hidden box still keeps its ticked state and is saved with it.
-            en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_ADVANCED);
+            en = CobraConfig.IsEnable(switchMask, UISwitch.UIS_ADVANCED);
             enableAdvanced.Visibility = en ? Visibility.Visible : Visibility.Hidden;
-            enableAdvanced.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_ADVANCED);
+            enableAdvanced.IsChecked = CobraConfig.IsEnable(enabledSwitches, UISwitch.UIS_ADVANCED);
 
-            en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_CONFIG);
+            en = CobraConfig.IsEnable(switchMask, UISwitch.UIS_CONFIG);
             enableConfig.Visibility = en ? Visibility.Visible : Visibility.Hidden;
-            enableConfig.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_CONFIG);
+            enableConfig.IsChecked = CobraConfig.IsEnable(enabledSwitches, UISwitch.UIS_CONFIG);
 
-            en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_REPORT);
+            en = CobraConfig.IsEnable(switchMask, UISwitch.UIS_REPORT);
             enableReport.Visibility = en ? Visibility.Visible : Visibility.Hidden;
-            enableReport.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_REPORT);
+            enableReport.IsChecked = CobraConfig.IsEnable(enabledSwitches, UISwitch.UIS_REPORT);
         
-            en = CobraConfig.IsEnable(maskswitch, UISwitch.UIS_SNMP);
+            en = CobraConfig.IsEnable(switchMask, UISwitch.UIS_SNMP);
             enableSnmp.Visibility = en ? Visibility.Visible : Visibility.Hidden;
-            enableSnmp.IsChecked = CobraConfig.IsEnable(neuswitch, UISwitch.UIS_SNMP);
+            enableSnmp.IsChecked = CobraConfig.IsEnable(enabledSwitches, UISwitch.UIS_SNMP);
         }
 
         /// <summary>
